@@ -29,14 +29,14 @@ public class Story
 
     /// <summary>
     /// Picks a quest type from the seed and builds that story. The same seed always gives the same
-    /// story. If the roll matches no case, the method returns null, so callers must check.
+    /// story. The roll covers all fifteen cases.
     /// </summary>
     public static Story CreateRandomStory(uint seed){
     	// This generator is used only for the type roll. Each piece below gets the same seed and
     	// reseeds its own generator.
     	XORShiftRNG fillRNG = new XORShiftRNG();
         fillRNG.Seed = seed;
-		int randomNumber = fillRNG.Random (14);
+		int randomNumber = fillRNG.Random (15);
 
 		Story story = null;
 

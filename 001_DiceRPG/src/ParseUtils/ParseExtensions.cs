@@ -18,7 +18,7 @@ namespace ParseUtils
         //      IProgress<ParseUploadProgressEventArgs> uploadProgress = null,
         //      IProgress<ParseDownloadProgressEventArgs> downloadProgress = null,
         //      CancellationToken cancellationToken = default(CancellationToken))
-        public static Task RunParseCommand(object command, CancellationToken cancellationToken = default(CancellationToken))
+        public static System.Threading.Tasks.Task RunParseCommand(object command, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Getting Parse.ParseClient.ParseCommandRunner
             var clientProperty = typeof(Parse.ParseClient).GetProperty("ParseCommandRunner", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.GetField);
@@ -32,7 +32,7 @@ namespace ParseUtils
             );
 
             // Invoking RunCommandAsync
-            return (Task)runAsyncMethod.Invoke(commandRunner, new object[] { command, null, null, cancellationToken });
+            return (System.Threading.Tasks.Task)runAsyncMethod.Invoke(commandRunner, new object[] { command, null, null, cancellationToken });
         }
 
         // new ParseCommand(

@@ -8,7 +8,7 @@ namespace DiceRPG.ServiceModel.Types.Definition
     /// <summary>
     /// Definition class for achievements. These are statically defined by game designers.
     /// </summary>
-    public class AchievementDefinition : Definition
+    public class AchievementDefinition : Soldalio.Framework.DefinitionsSystem.Definition
     {
         public AchievementDefinition()
         {

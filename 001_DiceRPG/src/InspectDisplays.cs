@@ -1,0 +1,60 @@
+using DiceRPG.ServiceModel.Types.Definition;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Combat inspect panel showing a hero ability.
+/// </summary>
+public class HeroAbilityDisplayManager : MonoBehaviour
+{
+    [SerializeField] private Text _name;
+    [SerializeField] private Text _description;
+    [SerializeField] private Text _cost;
+    [SerializeField] private Image _icon;
+    [SerializeField] private Button _closeButton;
+
+    public GameObject CloseButton
+    {
+        get { return _closeButton.gameObject; }
+    }
+
+    private void Awake()
+    {
+        _closeButton.onClick.AddListener(() => gameObject.SetActive(false));
+    }
+
+    public void Show(string name, string description, string cost, Sprite sprite)
+    {
+        _name.text = name;
+        _description.text = description;
+        _cost.text = cost;
+        _icon.sprite = sprite;
+        gameObject.SetActive(true);
+    }
+}
+
+/// <summary>
+/// Combat inspect panel showing the player's guardian with its equipped hero power.
+/// </summary>
+public class PlayerInspectDisplayManager : MonoBehaviour
+{
+    [SerializeField] private Button _closeButton;
+
+    public HeroPowerDefinition HeroPower { get; private set; }
+
+    public GameObject CloseButton
+    {
+        get { return _closeButton.gameObject; }
+    }
+
+    private void Awake()
+    {
+        _closeButton.onClick.AddListener(() => gameObject.SetActive(false));
+    }
+
+    public void Show(HeroPowerDefinition heroPower)
+    {
+        HeroPower = heroPower;
+        gameObject.SetActive(true);
+    }
+}

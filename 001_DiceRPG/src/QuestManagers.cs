@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using DiceRPG.ServiceModel.Types.Definition;
+using Soldalio.Framework;
+
+/// <summary>
+/// The player's quests: which quest an encounter features.
+/// </summary>
+public class QuestsManager : PFBehaviour
+{
+    public static QuestsManager GetManager()
+    {
+        return DRPGManagersContainer.GetContainer().GetContainerComponent<QuestsManager>();
+    }
+
+    public PlayerQuest EncounterFeatured(string encounterId)
+    {
+        return null;
+    }
+}
+
+/// <summary>
+/// Quests about characters; the loader creates it early.
+/// </summary>
+public class QuestCharacterManager : PFBehaviour
+{
+    public static QuestCharacterManager GetManager()
+    {
+        return DRPGManagersContainer.GetContainer().GetContainerComponent<QuestCharacterManager>();
+    }
+}
+
+/// <summary>
+/// Collection quests; the loader creates it early.
+/// </summary>
+public class QuestCollectManager : PFBehaviour
+{
+    public static QuestCollectManager GetManager()
+    {
+        return DRPGManagersContainer.GetContainer().GetContainerComponent<QuestCollectManager>();
+    }
+}
+
+/// <summary>
+/// Mastery quests; the loader creates it early.
+/// </summary>
+public class QuestMasteryManager : PFBehaviour
+{
+    public static QuestMasteryManager GetManager()
+    {
+        return DRPGManagersContainer.GetContainer().GetContainerComponent<QuestMasteryManager>();
+    }
+}

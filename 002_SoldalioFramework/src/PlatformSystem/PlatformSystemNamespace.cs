@@ -1,0 +1,7 @@
+namespace Soldalio.Framework.PlatformSystem
+{
+    // SoldalioUnityFramework imports this namespace; nothing is used from it yet.
+    internal static class PlatformSystemNamespace
+    {
+    }
+}

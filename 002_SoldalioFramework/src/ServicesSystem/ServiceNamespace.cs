@@ -1,0 +1,7 @@
+namespace Soldalio.Framework.Service
+{
+    // The game imports this namespace; nothing is used from it yet.
+    internal static class ServiceNamespace
+    {
+    }
+}
