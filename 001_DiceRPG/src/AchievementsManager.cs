@@ -3,14 +3,14 @@ using Soldalio.Framework.DefinitionsSystem;
 using UnityEngine;
 
 /// <summary>
-/// The achievement definitions (loaded from Data/Achievements) and the player's progress on them,
+/// The achievement definitions (loaded from Definitions/Achievements) and the player's progress on them,
 /// counted in PlayerPrefs under "Achievement_" + ID.
 /// </summary>
 public class AchievementsManager : DefinitionManager<AchievementDefinition>
 {
     private const string ProgressKeyPrefix = "Achievement_";
 
-    private AchievementsManager() : base("Data/Achievements")
+    private AchievementsManager() : base("Definitions/Achievements")
     {
     }
 

@@ -1,5 +1,3 @@
-using System;
-
 namespace DiceRPG.ServiceModel
 {
     /// <summary>
@@ -13,7 +11,7 @@ namespace DiceRPG.ServiceModel
 
         public XORShiftRNG()
         {
-            Seed = (uint)Environment.TickCount;
+            Seed = (uint)System.Random.Shared.Next();
         }
 
         public uint Seed { get; set; }

@@ -19,20 +19,21 @@ namespace DiceRPG.ServiceModel.Types
     /// </summary>
     public class PvPEncounter : IEncounter
     {
+        private readonly GuardianEncounter _guardian;
+
         public PvPEncounter(GuardianEncounter guardianEncounter)
         {
-            Guardian = guardianEncounter;
+            _guardian = guardianEncounter;
             Tags = new List<EncounterTags>();
         }
 
-        public GuardianEncounter Guardian { get; private set; }
-        public string ID { get { return Guardian.OwnerID; } }
+        public string ID { get { return _guardian.OwnerID; } }
         public EncounterType EncounterType { get { return EncounterType.PVP; } }
         public List<EncounterTags> Tags { get; private set; }
         public bool IsMapEncounter { get { return false; } }
         public string LootTable { get { return null; } }
-        public int LootLevelMin { get { return Guardian.Level; } }
-        public int LootLevelMax { get { return Guardian.Level; } }
+        public int LootLevelMin { get { return _guardian.Level; } }
+        public int LootLevelMax { get { return _guardian.Level; } }
         public LootManager.AwardType FirstTimeRewardType { get { return LootManager.AwardType.None; } }
         public string FirstTimeRewardID { get { return null; } }
     }
