@@ -12,6 +12,9 @@ public class QuestsManager : PFBehaviour
         return DRPGManagersContainer.GetContainer().GetContainerComponent<QuestsManager>();
     }
 
+    /// <summary>
+    /// A PlayerQuest names no encounter in this build, so no quest is featured.
+    /// </summary>
     public PlayerQuest EncounterFeatured(string encounterId)
     {
         return null;

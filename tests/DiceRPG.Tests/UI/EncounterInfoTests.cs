@@ -37,7 +37,7 @@ namespace DiceRPG.Tests.UI
                 StaminaCost = 25, WaveCountMin = 2, WaveCountMax = 3, GoldTurns = 4, SilverTurns = 8 };
             GameFixture.Player.Stars["forest_1"] = 2;
             info.Show(forest);
-            Assert.Equal(("2 - 3", "25"), (waves.text, cost.text));
+            Assert.Equal((I2.Loc.LocalizationManager.GetTermTranslation(forest.Title), "2 - 3", "25"), (title.text, waves.text, cost.text));
             Assert.Equal(("Win in 4 turns or less", "Win in 8 turns or less", "Win in 9 turns or more"), (three.text, two.text, one.text));
             Assert.Equal(new[] { true, true, false }, stars.Select(star => star.activeSelf));
             Assert.Same(noStamina, costImage.sprite);

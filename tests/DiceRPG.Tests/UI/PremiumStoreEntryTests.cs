@@ -63,6 +63,7 @@ namespace DiceRPG.Tests.UI
             using var ui = new UiScene(false);
             GameFixture.StartFramework();
             var row = new Row();
+
             // A gem-priced offer on sale with a bonus: whole-number price, sale, bonus and gem image shown.
             var sale = new Offer { ProductID = "gems", AwardCount = 5, Price = 250.7, SaleText = "", BonusText = "TEXT_AWARD_GEMS" };
             row.Entry.Display(sale, row.Bought.Add, true);
