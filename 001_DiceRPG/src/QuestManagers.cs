@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DiceRPG.ServiceModel.Types.Definition;
 using Soldalio.Framework;
 
@@ -13,11 +14,11 @@ public class QuestsManager : PFBehaviour
     }
 
     /// <summary>
-    /// A PlayerQuest names no encounter in this build, so no quest is featured.
+    /// The player's active quest that features the encounter, or null.
     /// </summary>
     public PlayerQuest EncounterFeatured(string encounterId)
     {
-        return null;
+        return PlayerController.Instance.Player?.ActiveQuests.FirstOrDefault(quest => quest.EncounterID == encounterId);
     }
 }
 

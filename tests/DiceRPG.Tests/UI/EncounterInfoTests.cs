@@ -36,13 +36,16 @@ namespace DiceRPG.Tests.UI
             var forest = new MapEncounter { ID = "forest_1", Title = "TEXT_ENCOUNTER_FOREST", EncounterType = EncounterType.PVE,
                 StaminaCost = 25, WaveCountMin = 2, WaveCountMax = 3, GoldTurns = 4, SilverTurns = 8 };
             GameFixture.Player.Stars["forest_1"] = 2;
+            var featured = new DiceRPG.ServiceModel.Types.Definition.PlayerQuest { EncounterID = "forest_1" };
+            GameFixture.Player.ActiveQuests.Add(featured);
             info.Show(forest);
-            Assert.Equal((I2.Loc.LocalizationManager.GetTermTranslation(forest.Title), "2 - 3", "25"), (title.text, waves.text, cost.text));
+            Assert.Equal(("Forest Clearing", "2 - 3", "25"), (title.text, waves.text, cost.text));
             Assert.Equal(("Win in 4 turns or less", "Win in 8 turns or less", "Win in 9 turns or more"), (three.text, two.text, one.text));
             Assert.Equal(new[] { true, true, false }, stars.Select(star => star.activeSelf));
             Assert.Same(noStamina, costImage.sprite);
             Assert.True(canvas.activeSelf && costContainer.activeSelf);
-            Assert.False(quest.gameObject.activeSelf);
+            Assert.True(quest.gameObject.activeSelf);
+            Assert.Same(featured, quest.Quest);
             Assert.Same(info.gameObject, UIManager.Instance.PeekUIWindow());
             Assert.Equal(new[] { "DisplayEncounterInfo" }, ui.Game.Events);
 

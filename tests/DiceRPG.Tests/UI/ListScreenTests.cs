@@ -77,9 +77,7 @@ namespace DiceRPG.Tests.UI
             Assert.Equal("1 / 2", pages.text);
 
             // One-step achievement: description alone; 12 of 10: capped counter in the completed colour; the rest in progress.
-            var firstAchievement = manager.Definitions[0];
-            Assert.Equal((LocalizationManager.GetTermTranslation(firstAchievement.Name), LocalizationManager.GetTermTranslation(firstAchievement.Description)),
-                (Field<Text>(first[0], "_title").text, Field<Text>(first[0], "_description").text));
+            Assert.Equal(("First Victory", "Win an encounter."), (Field<Text>(first[0], "_title").text, Field<Text>(first[0], "_description").text));
             Assert.EndsWith("\n<color=#D8B616>10/</color>10", Field<Text>(first[1], "_description").text);
             Assert.Equal((1f, (Color)new Color32(216, 182, 22, 255)), (Field<Slider>(first[1], "_progress").value, Field<Image>(first[1], "_icon").color));
             var third = Object.Instantiate(cell);

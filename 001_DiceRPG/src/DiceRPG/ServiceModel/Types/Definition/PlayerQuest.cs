@@ -5,5 +5,9 @@ namespace DiceRPG.ServiceModel.Types.Definition
     /// </summary>
     public class PlayerQuest
     {
+        /// <summary>
+        /// The map encounter that this quest features.
+        /// </summary>
+        public string EncounterID { get; set; }
     }
 }
