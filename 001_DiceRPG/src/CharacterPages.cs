@@ -8,22 +8,15 @@ public class DiceInventoryManager : MonoBehaviour
 {
     public Die HighlightDie { get; private set; }
 
-    public bool EquipDie { get; private set; }
-
     public void Show(Die highlightDie, bool equipDie, bool refresh)
     {
         HighlightDie = highlightDie;
-        EquipDie = equipDie;
         gameObject.SetActive(true);
     }
 
     public void Hide(bool reset)
     {
-        if (reset)
-        {
-            HighlightDie = null;
-            EquipDie = false;
-        }
+        if (reset) HighlightDie = null;
         gameObject.SetActive(false);
     }
 }

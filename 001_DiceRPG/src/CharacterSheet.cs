@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DiceRPG.ServiceModel.Types;
 using DiceRPG.ServiceModel.Types.Definition;
 using UnityEngine;
@@ -10,8 +9,6 @@ public class CharacterSheet : MonoBehaviour
 {
     [SerializeField]
     private GameObject _inventory;
-
-    public object HighlightedEntry { get; private set; }
 
     public void Show()
     {
@@ -26,7 +23,6 @@ public class CharacterSheet : MonoBehaviour
         if (_inventory.activeSelf)
         {
             _inventory.SetActive(false);
-            HighlightedEntry = null;
             EventManager.Instance.RaiseEvent("InventoryClosed", this, null);
         }
         gameObject.SetActive(false);
@@ -34,18 +30,17 @@ public class CharacterSheet : MonoBehaviour
 
     public void ShowItemInventory(Item highlightItem)
     {
-        OpenInventory(highlightItem);
+        OpenInventory();
     }
 
     public void ShowHeroPowerInventory(HeroPowerDefinition highlightHeroPower)
     {
-        OpenInventory(highlightHeroPower);
+        OpenInventory();
     }
 
-    private void OpenInventory(object highlight)
+    private void OpenInventory()
     {
-        HighlightedEntry = highlight;
         _inventory.SetActive(true);
-        EventManager.Instance.RaiseEvent("InventoryOpened", this, new Dictionary<string, object> { { "Highlight", highlight } });
+        EventManager.Instance.RaiseEvent("InventoryOpened", this, null);
     }
 }

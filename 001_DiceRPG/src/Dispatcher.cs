@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs work queued from other threads on the main thread, in the frame loop.
+/// Runs work queued from other threads on the main thread, in the frame loop. Initialize must run
+/// on the main thread first (the loader does it on waking).
 /// </summary>
 public class Dispatcher : MonoBehaviour
 {
@@ -25,7 +26,6 @@ public class Dispatcher : MonoBehaviour
         {
             _queue.Enqueue(action);
         }
-        if (_instance == null) Initialize();
     }
 
     private void Update()

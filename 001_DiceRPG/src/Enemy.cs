@@ -10,9 +10,7 @@ public class Enemy : Defender
     {
         Definition = definition;
         Level = level;
-        Name = definition.DisplayName;
         Damage = definition.Damage;
-        SpritePath = definition.Sprite;
         MaxHealth = definition.Health;
         SetCurrentHealth(MaxHealth);
     }

@@ -186,19 +186,16 @@ namespace Parse.Internal
 {
     public class ParseCommand
     {
+        // The one command the game sends (anonymous sign-up) needs no session token or headers.
         public ParseCommand(string relativeUri, string method, string sessionToken, IList<KeyValuePair<string, string>> headers, IDictionary<string, object> data)
         {
             RelativeUri = relativeUri;
             Method = method;
-            SessionToken = sessionToken;
-            Headers = headers;
             Data = data;
         }
 
         public string RelativeUri { get; private set; }
         public string Method { get; private set; }
-        public string SessionToken { get; private set; }
-        public IList<KeyValuePair<string, string>> Headers { get; private set; }
         public IDictionary<string, object> Data { get; private set; }
     }
 

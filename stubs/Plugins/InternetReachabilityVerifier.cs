@@ -5,10 +5,6 @@ public class InternetReachabilityVerifier
 {
     public enum Status
     {
-        Offline,
-        PendingVerification,
-        Error,
-        Mismatch,
         NetVerified,
         NetLost
     }

@@ -34,20 +34,16 @@ namespace Soldalio.Framework.Plugins.Prime31
         /// <summary>Set only by a test's own call: purchases then succeed. Otherwise every purchase fails unpaid.</summary>
         public static bool ApprovePurchasesForTests;
 
-        /// <summary>Store prices by product id, filled by tests; products without a price are not answered.</summary>
+        /// <summary>Store prices (in USD) by product id, filled by tests; the store has no catalogue, so products without a price are not answered.</summary>
         public static readonly Dictionary<string, string> ProductPrices = new Dictionary<string, string>();
 
-        /// <summary>Currency code answered with every product.</summary>
-        public static string CurrencyCode = "USD";
-
-        /// <summary>What the store was asked: the key given to init, restore requests and finalized product ids.</summary>
-        public static string PublicKey;
+        /// <summary>What the store was asked: restore requests and finalized product ids.</summary>
         public static int RestoreRequests;
         public static readonly List<string> FinalizedProductIds = new List<string>();
 
+        // The key only identifies the app to the real store.
         public static void init(string androidPublicKey)
         {
-            PublicKey = androidPublicKey;
         }
 
         public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
@@ -58,7 +54,7 @@ namespace Soldalio.Framework.Plugins.Prime31
             {
                 string price;
                 if (ProductPrices.TryGetValue(sku, out price))
-                    products.Add(new IAPProduct { productId = sku, price = price, currencyCode = CurrencyCode });
+                    products.Add(new IAPProduct { productId = sku, price = price, currencyCode = "USD" });
             }
 
             _answers.Add(() => completionHandler(products));

@@ -24,9 +24,7 @@ namespace UnityEngine
         public static void RunFrame()
         {
             FrameCount++;
-            float now = Time.realtimeSinceStartup;
-            Time.deltaTime = FrameCount == 1 ? 0f : now - Time.time;
-            Time.time = now;
+            Time.time = Time.realtimeSinceStartup;
             Input.BeginFrame();
 
             foreach (MonoBehaviour behaviour in _behaviours.ToArray())
@@ -264,8 +262,6 @@ namespace UnityEngine
             return Coroutines.Start(owner, routine);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner) => Coroutines.Stop(owner);
-
         // Copies a GameObject with its components (fields copied shallowly; references into the copied
         // hierarchy point at the copies) and children; Awake runs on the copy when it is active.
         internal static GameObject Clone(GameObject original, out Dictionary<Object, Object> map)
@@ -377,8 +373,7 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup => (float)_clock.Elapsed.TotalSeconds;
 
+        // The time at the start of this frame.
         public static float time { get; internal set; }
-
-        public static float deltaTime { get; internal set; }
     }
 }

@@ -22,12 +22,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -38,11 +33,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
@@ -80,7 +72,8 @@ namespace UnityEngine
         // Raised for every message: level ("Log", "Warning" or "Error") and message.
         public static event Action<string, string> Logged;
 
-        public static bool isDebugBuild { get; set; }
+        // A release build.
+        public static bool isDebugBuild { get; }
 
         public static void Log(object message) => Write("Log", message);
         public static void LogWarning(object message) => Write("Warning", message);

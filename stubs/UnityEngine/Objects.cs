@@ -94,10 +94,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         internal GameObject(string name, bool withTransform)
         {
             this.name = name;
@@ -242,8 +238,6 @@ namespace UnityEngine
         internal bool _enableSent;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class Transform : Component, IEnumerable
@@ -342,13 +336,16 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
     }
 
+    // Nothing is drawn: playing and stopping change nothing.
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
     }
 
     public class ScriptableObject : Object
@@ -359,15 +356,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(string name, byte[] bytes)
         {
             this.name = name;
@@ -375,8 +363,6 @@ namespace UnityEngine
         }
 
         public string text => Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF');
-
-        public byte[] bytes => _bytes;
 
         public override string ToString() => text;
     }

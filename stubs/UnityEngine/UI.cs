@@ -28,19 +28,15 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
     }
 
-    public class MaskableGraphic : Graphic
+    public class Text : Graphic
     {
+        public string text { get; set; } = "";
     }
 
-    public class Text : MaskableGraphic
-    {
-        public virtual string text { get; set; } = "";
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
@@ -57,7 +53,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Slider : Selectable

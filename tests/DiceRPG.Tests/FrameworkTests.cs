@@ -83,9 +83,10 @@ namespace DiceRPG.Tests
             var variables = framework.GameVariables;
             Assert.True(Engine.RunUntil(() => ((DefinitionManager<GameVariableDefinition>)variables).Loaded));
 
-            Assert.Equal(5, variables.GetValueOrDefault<int>(1000, 0));
-            Assert.Equal(0.75f, variables.GetValueOrDefault<float>(1001, 0f));
-            Assert.Equal(PurchaseType.Consumable, variables.GetValueOrDefault(1002, PurchaseType.Unknown));
+            Assert.Equal(2, variables.GetValueOrDefault<int>(101, 0));
+            Assert.Equal(0.8f, variables.GetValueOrDefault<float>(105, 0f));
+            // An enum is read from the stored number: 2 is Consumable.
+            Assert.Equal(PurchaseType.Consumable, variables.GetValueOrDefault(101, PurchaseType.Unknown));
             Assert.Equal(7, variables.GetValueOrDefault<int>(-1, 7));
             Assert.Contains(scene.Errors, error => error.StartsWith("No definition found for the requested ID. ID: -1"));
         }

@@ -97,7 +97,6 @@ namespace DiceRPG.Tests
         {
             Engine.Reset();
             ResetStatics(typeof(SoldalioUnityFramework), typeof(ConfigurationManager), typeof(IAP));
-            IAP.CurrencyCode = "USD";
             Application.isEditor = false;
             Application.platform = RuntimePlatform.Android;
             Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;

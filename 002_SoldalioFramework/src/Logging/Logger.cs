@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Soldalio.Framework.Logging
@@ -25,21 +24,11 @@ namespace Soldalio.Framework.Logging
         }
 
         /// <summary>
-        /// Formats a message; a format that does not match its arguments is kept as written, with the arguments appended.
+        /// Formats a message; without arguments the text is kept as written (it may hold braces).
         /// </summary>
         internal static string Format(string format, object[] args)
         {
-            if (args == null || args.Length == 0)
-                return format;
-
-            try
-            {
-                return string.Format(format, args);
-            }
-            catch (FormatException)
-            {
-                return format + " " + string.Join(", ", args);
-            }
+            return args == null || args.Length == 0 ? format : string.Format(format, args);
         }
     }
 }

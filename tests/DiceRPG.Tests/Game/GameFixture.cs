@@ -29,6 +29,7 @@ namespace DiceRPG.Tests.Game
                 typeof(Dispatcher), typeof(DRPGManagersContainer), typeof(ParseUser));
             ParseClient.DataFolder = Path.Combine(Scene.Folder, "parse");
             ParseObject.RegisterSubclass<PlayerSave>();
+            Dispatcher.Initialize();
             if (loadPlayer)
                 LoadPlayer();
         }

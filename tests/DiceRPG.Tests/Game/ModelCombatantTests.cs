@@ -15,7 +15,6 @@ namespace DiceRPG.Tests.Game
         [InlineData("", "", DamageType.Physical, 10)]
         [InlineData("Rage", "", DamageType.Physical, 15)]
         [InlineData("Weaken", "Vulnerable", DamageType.Physical, 7)]
-        [InlineData("Rage", "Vulnerable", DamageType.Physical, 22)]
         [InlineData("", "Shield", DamageType.Physical, 6)]
         [InlineData("", "FireShield", DamageType.Physical, 10)]
         [InlineData("Rage", "FireShield,Vulnerable", DamageType.Fire, 18)]

@@ -67,6 +67,8 @@ namespace DiceRPG.Tests.Game
             Assert.Equal(new[] { xp, 0, 0 }, Player.EquippedDice.Select(die => die.XP));
             Assert.Single(Rewards(loot));
             Assert.Equal(0, Player.Premium);
+            // Every loot variable id is found in the shipped game variables.
+            Assert.Empty(game.Scene.Errors);
         }
 
         [Fact]
@@ -114,11 +116,13 @@ namespace DiceRPG.Tests.Game
         }
 
         [Theory]
-        [InlineData("forest", "", "D:iron_die,I:leather_vest,I:rusty_sword,M:goblin")]
-        [InlineData("crypt", "Colosseum", "M:skeleton")]
-        public void LootIsDrawnFromTheEncountersTable(string table, string tag, string expected)
+        [InlineData("forest", "", LootManager.AwardType.None, "D:iron_die,I:leather_vest,I:rusty_sword,M:goblin")]
+        [InlineData("crypt", "Colosseum", LootManager.AwardType.None, "M:skeleton")]
+        [InlineData("crypt", "", LootManager.AwardType.Minion, "M:skeleton")]
+        public void LootIsDrawnFromTheEncountersTable(string table, string tag, LootManager.AwardType tutorialOverride, string expected)
         {
             using var game = new GameFixture();
+            Player.TutorialState.AwardOverride = tutorialOverride;
             var encounter = new MapEncounter { ID = "e1", LootTable = table };
             if (tag != "")
                 encounter.Tags.Add(Enum.Parse<EncounterTags>(tag));
@@ -127,7 +131,8 @@ namespace DiceRPG.Tests.Game
             var rewards = Enumerable.Range(0, 150).SelectMany(_ => Rewards(Loot(state))).ToList();
             Assert.Equal(150, rewards.Count);
             Assert.Equal(expected, string.Join(",", rewards.Distinct().OrderBy(entry => entry, StringComparer.Ordinal)));
-            Assert.Equal(tag == "" ? 150 : 0, Player.DieRewards + Player.ItemRewards);
+            // Only rolled die/item awards count towards the balance; a tutorial override does not.
+            Assert.Equal(table == "forest" ? 150 : 0, Player.DieRewards + Player.ItemRewards);
         }
 
         [Fact]

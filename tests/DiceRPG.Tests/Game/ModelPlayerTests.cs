@@ -44,6 +44,17 @@ namespace DiceRPG.Tests.Game
             Assert.Equal(loaded.MaxHealth, loaded.CurrentHealth);
         }
 
+        [Fact]
+        public void ADownloadedStartingConfigurationInTheCacheWinsOverTheShippedOne()
+        {
+            using var game = new GameFixture(loadPlayer: false);
+            string cache = Path.Combine(UnityEngine.Application.persistentDataPath, "Cache");
+            Directory.CreateDirectory(cache);
+            File.WriteAllText(Path.Combine(cache, "PlayerStart.json"), "{ \"Player\": { \"BaseHealth\": 7, \"Gold\": 3 }, \"Dice\": [], \"Items\": [] }");
+            game.LoadPlayer();
+            Assert.Equal((7, 3), (GameFixture.Player.MaxHealth, GameFixture.Player.Gold));
+        }
+
         private static readonly string[] Verbs = { "KILL", "CAPTURE", "ESCORT", "DEFEND", "DELIVER", "GATHER MULTIPLE", "TAKE", "GIVE", "USE", "FIX", "HEAL", "EXPERIMENT WITH", "EXAMINE", "EXPLORE", "RESCUE" };
 
         [Fact]

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Parse;
 using UnityEngine;
 using Xunit;
-using Localization = I2.Loc.ScriptLocalization;
 
 namespace DiceRPG.Tests.Loading
 {
@@ -65,14 +64,14 @@ namespace DiceRPG.Tests.Loading
             scene.WriteClass("DataFileInfo", queryFails ? "not json" : Rows(Row(server, "Missing.json", "")));
             scene.Build(downloadDataFiles: true);
 
-            Assert.True(Engine.RunUntil(() => scene.LoadingText.text == Localization.TEXT_DATA_DOWNLOAD_FAILED));
+            Assert.True(Engine.RunUntil(() => scene.LoadingText.text == "Data download failed."));
             Assert.False(Engine.RunUntil(() => scene.LoadComplete || PlayerController.Instance.Player != null, 0.5f));
         }
 
         [Theory]
-        [InlineData("2.0.0", false, true, "INCORRECT_VERSION_TEXT", "VERSION_WARNING_TEXT")]
-        [InlineData("1.0.0", true, true, "USER_BANNED_TEXT", "BANNED_WARNING_TEXT")]
-        [InlineData("2.0.0", false, false, "TEXT_NO_INTERNET", "TEXT_NO_SERVER_CHECK_CONNECT")]
+        [InlineData("2.0.0", false, true, "Incorrect Version", "Please download the latest update for the game to continue playing!")]
+        [InlineData("1.0.0", true, true, "You Are Banned", "You have been banned! Try again later.")]
+        [InlineData("2.0.0", false, false, "No Internet Connection", "Cannot reach the server. Check your connection.")]
         public void RefusedLoadShowsTheReasonInRed(string minimumVersion, bool banned, bool online, string header, string warning)
         {
             using var scene = new LoadingScene();
@@ -85,8 +84,7 @@ namespace DiceRPG.Tests.Loading
             scene.Build();
 
             Assert.True(Engine.RunUntil(() => scene.HeaderTitleText.color == Color.red));
-            Assert.Equal(Localization.Get(header), scene.HeaderTitleText.text);
-            Assert.Equal(Localization.Get(warning), scene.WarningText.text);
+            Assert.Equal((header, warning), (scene.HeaderTitleText.text, scene.WarningText.text));
             Assert.False(scene.HeaderTitleText.GetComponent<Gradient>().enabled);
             Assert.False(Engine.RunUntil(() => scene.LoadComplete || PlayerController.Instance.Player != null, 0.5f));
         }
@@ -98,7 +96,7 @@ namespace DiceRPG.Tests.Loading
             scene.WriteClass("PlayerSave", "not json");
             scene.Build();
 
-            Assert.True(Engine.RunUntil(() => scene.LoadingText.text == Localization.TEXT_NO_SERVER_CHECK_CONNECT, 20));
+            Assert.True(Engine.RunUntil(() => scene.LoadingText.text == "Cannot reach the server. Check your connection.", 20));
             Assert.Equal(2, scene.Scene.Errors.Count(error => error.Contains("Failed to retrieve Player.  Trying again.")));
             Assert.Single(scene.Scene.Errors, error => error.Contains("Failed to retrieve Player, aborting login."));
             Assert.False(scene.LoadComplete);

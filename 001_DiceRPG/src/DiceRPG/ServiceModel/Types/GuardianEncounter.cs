@@ -9,7 +9,6 @@ namespace DiceRPG.ServiceModel.Types
     {
         public string OwnerID { get; set; }
         public string OwnerName { get; set; }
-        public int Rating { get; set; }
         public int Level { get; set; }
         public List<string> EnemyIDs { get; set; }
     }

@@ -27,8 +27,7 @@ namespace DiceRPG.ServiceModel.Types
         }
 
         /// <summary>
-        /// Items carry no owned flag: every generated item goes to the player's inventory, so
-        /// forceOwnedState changes nothing.
+        /// Items carry no owned flag, so forceOwnedState changes nothing; the seed picks the stats.
         /// </summary>
         public static Item GenerateItemFromDefinition(string itemId, bool forceOwnedState, int seed, int level)
         {

@@ -5,8 +5,6 @@ namespace DiceRPG.ServiceModel.Types.Definition
     public class EnemyDefinition
     {
         public string ID { get; set; }
-        public string DisplayName { get; set; }
-        public string Sprite { get; set; }
         public int Health { get; set; }
         public int Damage { get; set; }
         public int LevelMin { get; set; }
