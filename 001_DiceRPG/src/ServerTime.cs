@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Parse;
-using Soldalio.Framework.Logging;
 
 /// <summary>
 /// The backend's clock, asked through the cloud function getServerTime.
@@ -13,13 +12,7 @@ public static class ServerTime
     /// </summary>
     public static void Get(Action<DateTime> callback)
     {
-        ParseCloud.CallFunctionAsync<DateTime>("getServerTime", new Dictionary<string, object>()).ContinueWith(task =>
-        {
-            if (ParseUtils.Task.Succeeded(task))
-            {
-                DateTime serverTime = task.Result;
-                Dispatcher.QueueOnMainThread(() => callback(serverTime));
-            }
-        });
+        ParseCloud.CallFunctionAsync<DateTime>("getServerTime", new Dictionary<string, object>())
+            .ContinueWith(task => ParseUtils.Task.OnSuccess(task, () => callback(task.Result)));
     }
 }
