@@ -47,22 +47,6 @@ namespace Parse
             }
         }
 
-        // Adds the record (giving it an objectId) or replaces the stored one with its objectId.
-        internal static void Save(string className, JObject record)
-        {
-            lock (FileLock)
-            {
-                var records = Load(className);
-                if (record["objectId"] == null)
-                {
-                    record["objectId"] = NewObjectId();
-                }
-                records.RemoveAll(stored => (string)stored["objectId"] == (string)record["objectId"]);
-                records.Add((JObject)record.DeepClone());
-                Write(className, records);
-            }
-        }
-
         private static string NewObjectId()
         {
             return Guid.NewGuid().ToString("N").Substring(0, 10);

@@ -94,11 +94,6 @@ namespace Parse
             var attribute = property != null ? property.GetCustomAttribute<ParseFieldNameAttribute>() : null;
             return attribute != null ? attribute.FieldName : propertyName;
         }
-
-        public Task SaveAsync()
-        {
-            return Task.Run(() => ParseBackend.Save(ClassName, Record));
-        }
     }
 
     public class ParseQuery<T> where T : ParseObject
@@ -129,7 +124,26 @@ namespace Parse
     [ParseClassName("_User")]
     public class ParseUser : ParseObject
     {
-        public static ParseUser CurrentUser { get; private set; }
+        private static ParseUser _currentUser;
+
+        // The signed-in user; on a new start, the user whose session token the device keeps, if the backend knows it.
+        public static ParseUser CurrentUser
+        {
+            get
+            {
+                if (_currentUser == null && File.Exists(SessionFile))
+                {
+                    var record = FindBySessionToken(File.ReadAllText(SessionFile));
+                    _currentUser = record != null ? FromRecord<ParseUser>("_User", record) : null;
+                }
+                return _currentUser;
+            }
+        }
+
+        private static string SessionFile
+        {
+            get { return Path.Combine(UnityEngine.Application.persistentDataPath, "ParseSessionToken"); }
+        }
 
         [ParseFieldName("sessionToken")]
         internal string SessionToken
@@ -141,14 +155,21 @@ namespace Parse
         {
             return Task.Run(() =>
             {
-                var record = ParseBackend.Find("_User", new[] { new KeyValuePair<string, object>("sessionToken", sessionToken) }).FirstOrDefault();
+                var record = FindBySessionToken(sessionToken);
                 if (record == null)
                 {
                     throw new InvalidOperationException("invalid session token");
                 }
-                CurrentUser = FromRecord<ParseUser>("_User", record);
-                return CurrentUser;
+                Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+                File.WriteAllText(SessionFile, sessionToken);
+                _currentUser = FromRecord<ParseUser>("_User", record);
+                return _currentUser;
             });
+        }
+
+        private static JObject FindBySessionToken(string sessionToken)
+        {
+            return ParseBackend.Find("_User", new[] { new KeyValuePair<string, object>("sessionToken", sessionToken) }).FirstOrDefault();
         }
     }
 

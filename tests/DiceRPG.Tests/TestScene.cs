@@ -93,7 +93,8 @@ namespace DiceRPG.Tests
                 Errors.Add(message);
         }
 
-        private static void Clear()
+        /// <summary>Resets the engine and the framework's singletons, as a new start of the program does.</summary>
+        public static void Clear()
         {
             Engine.Reset();
             ResetStatics(typeof(SoldalioUnityFramework), typeof(ConfigurationManager), typeof(IAP));

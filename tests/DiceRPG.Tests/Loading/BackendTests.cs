@@ -10,6 +10,8 @@ using DiceRPG.ServiceModel.Types.Definition;
 using Parse;
 using AnonymousUser = ParseUtils.AnonymousUser;
 using ParseExtensions = ParseUtils.ParseExtensions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -85,18 +87,18 @@ namespace DiceRPG.Tests.Loading
         }
 
         [Fact]
-        public void NotificationComesBackAsSaved()
+        public void NotificationIsReadFromItsClass()
         {
             using var scene = Backend();
             Guid dieGuid = Guid.NewGuid();
-            DateTime expires = new DateTime(2030, 1, 2, 3, 4, 5, DateTimeKind.Utc);
             var rewards = new LootDefinition { Gold = 50 };
             rewards.Dice.Add(new InstanceData("d6", 7u));
-            var notification = new Notification
+            var record = new JObject
             {
-                Type = NotificationType.GuardianDefeat, OwnerId = "owner1", Rewards = rewards, DieGuid = dieGuid, Expires = expires, Read = true, Sticky = true
+                { "objectId", "n1" }, { "typeString", "GuardianDefeat" }, { "ownerId", "owner1" }, { "rewardString", JsonConvert.SerializeObject(rewards) },
+                { "dieGuidString", dieGuid.ToString() }, { "expires", "2030-01-02T03:04:05Z" }, { "read", true }, { "sticky", true }
             };
-            Assert.True(notification.SaveAsync().Wait(5000));
+            scene.WriteClass("Notification", new JArray(record).ToString());
 
             Task<IEnumerable<Notification>> query = Notification.Query.WhereEqualTo("ownerId", "owner1").FindAsync();
             Notification stored = query.Result.Single();
@@ -104,7 +106,7 @@ namespace DiceRPG.Tests.Loading
             Assert.Equal(50, stored.Rewards.Gold);
             Assert.Equal("d6", stored.Rewards.Dice.Single().DefinitionId);
             Assert.Equal(dieGuid, stored.DieGuid);
-            Assert.Equal(expires, stored.Expires);
+            Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5, DateTimeKind.Utc), stored.Expires);
             Assert.True(stored.Read);
             Assert.True(stored.Sticky);
             Assert.Empty(Notification.Query.WhereEqualTo("ownerId", "owner2").FindAsync().Result);

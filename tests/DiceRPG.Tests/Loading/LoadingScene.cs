@@ -25,12 +25,25 @@ namespace DiceRPG.Tests.Loading
 
         public LoadingScene()
         {
-            TestScene.ResetStatics(typeof(PlayerController), typeof(EventManager), typeof(Dispatcher), typeof(DRPGManagersContainer),
-                typeof(ParseUser), typeof(ParseInitializer));
+            Reset();
             Application.version = "1.0.0";
             DataFolder = Path.Combine(Scene.Folder, "parse");
             Directory.CreateDirectory(DataFolder);
             ParseClient.DataFolder = DataFolder;
+        }
+
+        /// <summary>Ends this start as the program's exit does; the device's and the backend's folders stay.</summary>
+        public void Restart()
+        {
+            TestScene.Clear();
+            Reset();
+        }
+
+        private void Reset()
+        {
+            TestScene.ResetStatics(typeof(PlayerController), typeof(EventManager), typeof(Dispatcher), typeof(DRPGManagersContainer),
+                typeof(ParseUser), typeof(ParseInitializer));
+            LoadComplete = false;
             EventManager.Instance.Subscribe("InitialLoadComplete", (sender, args) => LoadComplete = true);
         }
 

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Parse;
 using UnityEngine;
 using Xunit;
@@ -69,20 +71,56 @@ namespace DiceRPG.Tests.Loading
         }
 
         [Theory]
-        [InlineData("2.0.0", false, true, "Incorrect Version", "Please download the latest update for the game to continue playing!")]
-        [InlineData("1.0.0", true, true, "You Are Banned", "You have been banned! Try again later.")]
-        [InlineData("2.0.0", false, false, "No Internet Connection", "Cannot reach the server. Check your connection.")]
-        public void RefusedLoadShowsTheReasonInRed(string minimumVersion, bool banned, bool online, string header, string warning)
+        [InlineData("2.0.0", true, "Incorrect Version", "Please download the latest update for the game to continue playing!")]
+        [InlineData("2.0.0", false, "No Internet Connection", "Cannot reach the server. Check your connection.")]
+        public void RefusedLoadShowsTheReasonInRed(string minimumVersion, bool online, string header, string warning)
         {
             using var scene = new LoadingScene();
-            Dispatcher.Initialize();
-            Task<ParseUser> signIn = ParseUtils.AnonymousUser.CreateAnonymousUser();
-            Assert.True(Engine.RunUntil(() => signIn.IsCompleted));
-            string bannedIds = banned ? "\"" + signIn.Result.ObjectId + "\"" : "";
-            scene.WriteClass("Config", "[{\"objectId\":\"c\",\"minimumClientVersion\":\"" + minimumVersion + "\",\"bannedUserIds\":[" + bannedIds + "]}]");
+            WriteConfig(scene, minimumVersion);
             Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             scene.Build();
+            AssertRefused(scene, header, warning);
+        }
 
+        [Fact]
+        public void SecondStartSignsTheSameUserInAndLoadsTheirSave()
+        {
+            using var scene = new LoadingScene();
+            string userId = FirstStart(scene);
+            var save = JObject.Parse(JsonConvert.SerializeObject(PlayerController.Instance.Player));
+            save["Gold"] = 9876;
+            scene.WriteClass("PlayerSave", new JArray(new JObject { { "objectId", "save1" }, { "ownerId", userId }, { "data", save.ToString() } }).ToString());
+            scene.Restart();
+            scene.Build();
+
+            Assert.True(Engine.RunUntil(() => scene.LoadComplete, 20));
+            Assert.Equal(userId, (string)JArray.Parse(File.ReadAllText(Path.Combine(scene.DataFolder, "_User.json"))).Single()["objectId"]);
+            Assert.Equal(9876, PlayerController.Instance.Player.Gold);
+        }
+
+        [Fact]
+        public void ReturningBannedUserIsRefused()
+        {
+            using var scene = new LoadingScene();
+            WriteConfig(scene, "1.0.0", FirstStart(scene));
+            scene.Restart();
+            scene.Build();
+            AssertRefused(scene, "You Are Banned", "You have been banned! Try again later.");
+        }
+
+        // Runs a start to its end; returns the user it signed in.
+        private static string FirstStart(LoadingScene scene)
+        {
+            scene.Build();
+            Assert.True(Engine.RunUntil(() => scene.LoadComplete, 20));
+            return ParseUser.CurrentUser.ObjectId;
+        }
+
+        private static void WriteConfig(LoadingScene scene, string minimumVersion, string bannedId = null) =>
+            scene.WriteClass("Config", new JArray(new JObject { { "objectId", "c" }, { "minimumClientVersion", minimumVersion }, { "bannedUserIds", new JArray(bannedId == null ? new string[0] : new[] { bannedId }) } }).ToString());
+
+        private static void AssertRefused(LoadingScene scene, string header, string warning)
+        {
             Assert.True(Engine.RunUntil(() => scene.HeaderTitleText.color == Color.red));
             Assert.Equal((header, warning), (scene.HeaderTitleText.text, scene.WarningText.text));
             Assert.False(scene.HeaderTitleText.GetComponent<Gradient>().enabled);
