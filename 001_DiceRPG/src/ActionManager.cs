@@ -621,7 +621,7 @@ public static class ActionManager
 		},
 		{ "AddStoreEntry",
 			(args, combatant) => {
-				return AwardDie(args);
+				return AddStoreEntry(args);
 			}
 		},
 		{ "RefreshCooldowns", 

@@ -1,8 +1,11 @@
 using DiceRPG.ServiceModel.Types;
+using Soldalio.Framework;
+using Soldalio.Framework.PurchasesSystem;
 using UnityEngine;
 
 /// <summary>
-/// The dice inventory page; the die to highlight is kept until the page is hidden with reset.
+/// The dice inventory page; the die to highlight is kept until the page is hidden with reset, and
+/// equipped when the caller asks for it.
 /// </summary>
 public class DiceInventoryManager : MonoBehaviour
 {
@@ -11,6 +14,8 @@ public class DiceInventoryManager : MonoBehaviour
     public void Show(Die highlightDie, bool equipDie, bool refresh)
     {
         HighlightDie = highlightDie;
+        if (equipDie && highlightDie != null)
+            PlayerController.Instance.Player.EquipDie(highlightDie);
         gameObject.SetActive(true);
     }
 
@@ -38,12 +43,29 @@ public class DiceForgeDisplayManager : MonoBehaviour
 }
 
 /// <summary>
-/// The premium shop page.
+/// The premium shop page: one row per offer of the purchase service, made from the row prefab.
 /// </summary>
 public class PremiumShopManager : MonoBehaviour
 {
+    [SerializeField]
+    private PremiumStoreEntry _entryPrefab;
+
+    [SerializeField]
+    private Transform _entryContainer;
+
     public void Show()
     {
+        // Rows from an earlier showing are replaced.
+        foreach (Transform row in _entryContainer)
+            Destroy(row.gameObject);
+
+        IPurchaseService purchases = SoldalioUnityFramework.GetFramework().Purchases;
+        foreach (IPurchaseInfo purchaseInfo in purchases.AvailablePurchases)
+        {
+            PremiumStoreEntry entry = Instantiate(_entryPrefab);
+            entry.transform.SetParent(_entryContainer, false);
+            entry.Display(purchaseInfo, purchases.InitiatePurchase);
+        }
         gameObject.SetActive(true);
     }
 

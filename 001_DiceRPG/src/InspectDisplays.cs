@@ -1,3 +1,4 @@
+using DiceRPG.ServiceModel.Types;
 using DiceRPG.ServiceModel.Types.Definition;
 using UnityEngine;
 using UnityEngine.UI;
@@ -56,5 +57,43 @@ public class PlayerInspectDisplayManager : MonoBehaviour
     {
         HeroPower = heroPower;
         gameObject.SetActive(true);
+    }
+}
+
+/// <summary>
+/// The die display: a window on UIManager's stack showing a die's name, closed by its close button
+/// or by Escape when it is the top window. It registers itself with UIManager when it wakes and
+/// starts hidden.
+/// </summary>
+public class DieDisplayManager : MonoBehaviour
+{
+    [SerializeField] private Text _name;
+    [SerializeField] private Button _closeButton;
+
+    private void Awake()
+    {
+        UIManager.Instance.DieDisplay = this;
+        _closeButton.onClick.AddListener(Hide);
+        gameObject.SetActive(false);
+    }
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && UIManager.Instance.PeekUIWindow() == gameObject)
+            Hide();
+    }
+
+    public void Show(Die die)
+    {
+        _name.text = die.Definition.DisplayName;
+        gameObject.SetActive(true);
+        UIManager.Instance.PushUIWindow(gameObject, true);
+    }
+
+    private void Hide()
+    {
+        gameObject.SetActive(false);
+        UIManager.Instance.PopUIWindow(gameObject);
+        UIManager.Instance.HideDieDisplay();
     }
 }

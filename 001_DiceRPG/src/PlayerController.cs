@@ -18,6 +18,13 @@ public class PlayerController
         get { return _instance ?? (_instance = new PlayerController()); }
     }
 
+    // Equipment and dice awarded by actions come to the player; an awarded die is new and not equipped.
+    private PlayerController()
+    {
+        EventManager.Instance.Subscribe("PlayerAwardedItem", (sender, args) => AddItemToBattleLordInventory((Item)args["Item"]));
+        EventManager.Instance.Subscribe("PlayerAwardedDie", (sender, args) => AwardDie((Die)args["Die"], false, true));
+    }
+
     /// <summary>
     /// Null until LoadPlayerData has finished.
     /// </summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the stack of open UI windows, whether the active map is shown, and the die shown in the
-/// die display.
+/// die display window.
 /// </summary>
 public class UIManager
 {
@@ -19,6 +19,11 @@ public class UIManager
     public bool ActiveMapShown { get; private set; } = true;
 
     public Die DisplayedDie { get; private set; }
+
+    /// <summary>
+    /// The scene's die display window; it registers itself when it wakes.
+    /// </summary>
+    public DieDisplayManager DieDisplay { get; set; }
 
     /// <summary>
     /// The top window, or null when none is open.
@@ -55,5 +60,14 @@ public class UIManager
     public void ShowDieDisplay(Die die, bool equipDie, bool inspect)
     {
         DisplayedDie = die;
+        DieDisplay.Show(die);
+    }
+
+    /// <summary>
+    /// Called by the die display when it closes, so that the next die can be shown.
+    /// </summary>
+    public void HideDieDisplay()
+    {
+        DisplayedDie = null;
     }
 }

@@ -262,8 +262,8 @@ namespace UnityEngine
             return Coroutines.Start(owner, routine);
         }
 
-        // Copies a GameObject with its components (fields copied shallowly; references into the copied
-        // hierarchy point at the copies) and children; Awake runs on the copy when it is active.
+        // Copies a GameObject with its components (fields copied as CopyValue says) and children; Awake runs on the
+        // copy when it is active.
         internal static GameObject Clone(GameObject original, out Dictionary<Object, Object> map)
         {
             map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -328,13 +328,37 @@ namespace UnityEngine
                 }
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    object value = field.GetValue(source);
-                    if (value is Object reference && map.TryGetValue(reference, out Object mapped))
-                    {
-                        value = mapped;
-                    }
-                    field.SetValue(target, value);
+                    field.SetValue(target, CopyValue(field.GetValue(source), map));
                 }
+            }
+        }
+
+        // As Unity serialises a copy: references into the copied tree point at the copies, also inside arrays and
+        // lists, which each copy gets its own of; each copy gets its own event, without the listeners added by code.
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
+        {
+            switch (value)
+            {
+                case Object reference:
+                    return map.TryGetValue(reference, out Object mapped) ? mapped : reference;
+                case Events.UnityEvent unityEvent:
+                    return Activator.CreateInstance(unityEvent.GetType(), true);
+                case Array array:
+                    Array arrayCopy = (Array)array.Clone();
+                    for (int i = 0; i < array.Length; i++)
+                    {
+                        arrayCopy.SetValue(CopyValue(array.GetValue(i), map), i);
+                    }
+                    return arrayCopy;
+                case IList list when list.GetType().IsGenericType && list.GetType().GetGenericTypeDefinition() == typeof(List<>):
+                    IList listCopy = (IList)Activator.CreateInstance(list.GetType());
+                    foreach (object item in list)
+                    {
+                        listCopy.Add(CopyValue(item, map));
+                    }
+                    return listCopy;
+                default:
+                    return value;
             }
         }
 

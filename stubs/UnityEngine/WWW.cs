@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Hashing;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
@@ -19,15 +20,17 @@ namespace UnityEngine
         private Dictionary<string, string> _responseHeaders = new Dictionary<string, string>();
         private volatile bool _isDone;
         private AssetBundle _assetBundle;
+        private uint _crc;
 
         public WWW(string url) : this(url, null)
         {
         }
 
-        // When cachePath is given, a successful transfer is also stored there.
-        private WWW(string url, string cachePath)
+        // When cachePath is given, a successful transfer of a bundle is also stored there.
+        private WWW(string url, string cachePath, uint crc = 0)
         {
             this.url = url;
+            _crc = crc;
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 Task.Run(() => Download(cachePath));
@@ -47,7 +50,7 @@ namespace UnityEngine
                 fromCache.url = url;
                 return fromCache;
             }
-            return new WWW(url, cached);
+            return new WWW(url, cached, crc);
         }
 
         public string url { get; private set; }
@@ -125,9 +128,18 @@ namespace UnityEngine
             _isDone = true;
         }
 
+        // As Unity, keeps only a bundle that loads, and fails a download whose CRC-32 differs from a given one.
         private void Store(string cachePath)
         {
-            if (cachePath != null)
+            if (cachePath == null)
+            {
+                return;
+            }
+            if (_crc != 0 && Crc32.HashToUInt32(_bytes) != _crc)
+            {
+                _error = "CRC Mismatch. Provided " + _crc + ", calculated " + Crc32.HashToUInt32(_bytes) + " from data. Will not load AssetBundle";
+            }
+            else if (AssetBundle.FromBytes(_bytes) != null)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(cachePath));
                 File.WriteAllBytes(cachePath, _bytes);

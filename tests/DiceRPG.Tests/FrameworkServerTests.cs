@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.IO.Hashing;
 using System.Text;
 using Soldalio.Framework;
 using Soldalio.Framework.AssetBundleSystem;
@@ -56,20 +57,25 @@ namespace DiceRPG.Tests
             TestScene.Settings.FileRetrievalUrlTemplate = scene.ServerTemplate();
             TestScene.Settings.AndroidAssetBundleListName = "bundles.json";
             string server = Path.Combine(scene.Folder, "server");
-            File.WriteAllText(Path.Combine(server, "bundles.json"),
-                "[ { \"FileName\": \"heroes\", \"FileVersion\": 1, \"FileSize\": 100 }, { \"FileName\": \"absent\", \"FileVersion\": 1, \"FileSize\": 50 } ]");
-            using (var bundle = ZipFile.Open(Path.Combine(server, "heroes"), ZipArchiveMode.Create))
+            foreach (string name in new[] { "heroes", "badcrc" })
             {
+                using var bundle = ZipFile.Open(Path.Combine(server, name), ZipArchiveMode.Create);
                 Entry(bundle, "main.txt", "Heroes/Knight.txt\nHeroes/Mage.txt\n");
                 Entry(bundle, "Heroes/Knight.txt", "knight");
                 Entry(bundle, "Heroes/Mage.txt", "mage");
             }
+            File.WriteAllText(Path.Combine(server, "junk"), "not a bundle");
+            // The listed CRC must match the bundle's CRC-32; a bundle that fails it, or a file that is no bundle, fails.
+            uint crc = Crc32.HashToUInt32(File.ReadAllBytes(Path.Combine(server, "heroes")));
+            File.WriteAllText(Path.Combine(server, "bundles.json"), "[ { \"FileName\": \"heroes\", \"FileVersion\": 1, \"FileSize\": 100, \"CRC\": " + crc +
+                " }, { \"FileName\": \"absent\", \"FileVersion\": 1, \"FileSize\": 50 }, { \"FileName\": \"junk\", \"FileVersion\": 1, \"FileSize\": 12 }," +
+                " { \"FileName\": \"badcrc\", \"FileVersion\": 1, \"FileSize\": 100, \"CRC\": " + (crc + 1) + " } ]");
             var framework = SoldalioUnityFramework.GetFramework();
             framework.Initialize();
             var bundles = framework.AssetBundles;
 
             Assert.True(Engine.RunUntil(() => bundles.State == AssetBundleState.Loaded));
-            Assert.Equal((2, 2, 1, 0L), (bundles.BundlesToDownload, bundles.BundlesDownloaded, bundles.FailedBundleDownloads, bundles.BytesToDownload));
+            Assert.Equal((4, 4, 3, 0L), (bundles.BundlesToDownload, bundles.BundlesDownloaded, bundles.FailedBundleDownloads, bundles.BytesToDownload));
             Assert.Contains("Heroes/Mage.txt", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ABAssetMap")));
 
             var heroes = bundles.GetAssetBundleData("heroes");
@@ -79,10 +85,10 @@ namespace DiceRPG.Tests
             Assert.Equal("knight", ((TextAsset)loadedBundle.Load("Heroes/Knight.txt", typeof(TextAsset))).text);
             Assert.Equal("mage", Finish(bundles.Load<TextAsset>(heroes, "Heroes/Mage.txt")).text);
 
-            // A second pass finds the downloaded bundle cached and only the absent one missing.
+            // A second pass finds the good bundle cached, and the failed ones missing again.
             bundles.LoadAssetBundles();
             Assert.True(Engine.RunUntil(() => bundles.State == AssetBundleState.Loaded));
-            Assert.Equal((1, 1), (bundles.BundlesToDownload, bundles.FailedBundleDownloads));
+            Assert.Equal((3, 3), (bundles.BundlesToDownload, bundles.FailedBundleDownloads));
         }
 
         [Fact]

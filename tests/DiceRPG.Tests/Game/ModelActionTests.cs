@@ -116,6 +116,7 @@ namespace DiceRPG.Tests.Game
         [Theory]
         [InlineData("AwardEquipment", "rusty_sword,leather_vest,true", "PlayerAwardedItem", 2)]
         [InlineData("AwardDie", "iron_die,fire_die", "PlayerAwardedDie", 2)]
+        [InlineData("AddStoreEntry", "iron_die", "PlayerAwardedDie", 0)]
         [InlineData("UnlockEncounterIndex", "CRYPT_MAP,2", "EncounterUnlocked", 1)]
         [InlineData("LockEncounterIndex", "CRYPT_MAP,2", "EncounterRelocked", 1)]
         [InlineData("UnlockDiceForge", "", "DiceForgeUnlocked", 1)]
@@ -125,6 +126,19 @@ namespace DiceRPG.Tests.Game
             game.Listen(eventName);
             Assert.True(Execute(type, args));
             Assert.Equal(count, game.Events.Count);
+        }
+
+        [Fact]
+        public void AwardedEquipmentAndDiceReachThePlayer()
+        {
+            using var game = new GameFixture();
+            int equipped = Player.EquippedDice.Count;
+            Assert.True(Execute("AwardEquipment", "rusty_sword,leather_vest,true"));
+            Assert.True(Execute("AwardDie", "mystic_die"));
+            Assert.Equal(new[] { "rusty_sword", "leather_vest" }, Player.Inventory.Select(item => item.DefinitionId));
+            Die die = Player.AllDice.Last();
+            Assert.Equal(("mystic_die", true), (die.DefinitionId, die.IsNew));
+            Assert.Equal(equipped, Player.EquippedDice.Count);
         }
 
         [Theory]

@@ -98,7 +98,7 @@ namespace DiceRPG.Tests.UI
         }
 
         [Fact]
-        public void DetailsShowTheEquippedHeroPowerAndTheDieDisplayOpensOnce()
+        public void DetailsShowTheEquippedHeroPowerAndTheDieDisplayOneDieAtATime()
         {
             using var ui = new UiScene();
             var screen = new Screen();
@@ -113,16 +113,32 @@ namespace DiceRPG.Tests.UI
             screen.Manager.DisplayGuardianDetail();
             Assert.Contains(ui.Scene.Errors, error => error.Contains("Could not display Guardian Detail"));
 
-            Die first = GameFixture.Player.AllDice[0], second = GameFixture.Player.AllDice[1];
+            // The die display shows one die at a time; its close button, or Escape when it is on top, lets the next one open.
+            Text name = Make<Text>();
+            Button close = Make<Button>();
+            var dieDisplay = Make<DieDisplayManager>("_name", name, "_closeButton", close);
+            Assert.False(dieDisplay.gameObject.activeSelf);
             screen.Manager.DisplayDieDetail(null);
             Assert.False(UIManager.Instance.IsDieDisplayShown());
-            foreach (var die in new[] { first, second })
-            {
-                var display = new GameObject("Die").AddComponent<DieDisplay3D>();
-                display.Die = die;
-                screen.Manager.DisplayDieDetail(display);
-            }
-            Assert.Same(first, UIManager.Instance.DisplayedDie);
+            Die iron = GameFixture.Player.AllDice[0], fire = GameFixture.Player.AllDice[2];
+            screen.Manager.DisplayDieDetail(Display(iron));
+            screen.Manager.DisplayDieDetail(Display(fire));
+            Assert.Equal(("Iron Die", iron), (name.text, UIManager.Instance.DisplayedDie));
+            Assert.Same(dieDisplay.gameObject, UIManager.Instance.PeekUIWindow());
+            close.onClick.Invoke();
+            Assert.False(dieDisplay.gameObject.activeSelf || UIManager.Instance.IsDieDisplayShown());
+            Assert.Null(UIManager.Instance.PeekUIWindow());
+            screen.Manager.DisplayDieDetail(Display(fire));
+            Assert.Equal("Fire Die", name.text);
+            PressEscape();
+            Assert.False(dieDisplay.gameObject.activeSelf || UIManager.Instance.IsDieDisplayShown());
+        }
+
+        private static DieDisplay3D Display(Die die)
+        {
+            var display = new GameObject("Die").AddComponent<DieDisplay3D>();
+            display.Die = die;
+            return display;
         }
     }
 }

@@ -75,6 +75,7 @@ namespace DiceRPG.Tests.UI
 
             row.Entry.DisplayStaminaPurchase(PremiumStore.StaminaPurchaseType.Gems, row.Bought.Add);
             Assert.Equal(("Stamina Full", "Stamina Full", "5"), (row.Title.text, row.Description.text, row.Price.text));
+            Assert.DoesNotContain(ui.Scene.Errors, error => error.StartsWith("No definition found"));
             Assert.Same(row.Icons[3], row.Icon.sprite);
             Assert.Equal(new[] { false, false, false, true }, row.Shown);
             row.Buy.onClick.Invoke();

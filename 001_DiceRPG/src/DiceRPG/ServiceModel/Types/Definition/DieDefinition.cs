@@ -5,6 +5,7 @@ namespace DiceRPG.ServiceModel.Types.Definition
     public class DieDefinition
     {
         public string ID { get; set; }
+        public string DisplayName { get; set; }
         public List<DieFaceDefinition> Faces { get; set; }
         public List<string> Combos { get; set; } = new List<string>();
         public int Cooldown { get; set; }
