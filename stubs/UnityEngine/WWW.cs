@@ -20,7 +20,7 @@ namespace UnityEngine
         private Dictionary<string, string> _responseHeaders = new Dictionary<string, string>();
         private volatile bool _isDone;
         private AssetBundle _assetBundle;
-        private uint _crc;
+        private readonly uint _crc;
 
         public WWW(string url) : this(url, null)
         {
@@ -137,9 +137,12 @@ namespace UnityEngine
             }
             if (_crc != 0 && Crc32.HashToUInt32(_bytes) != _crc)
             {
-                _error = "CRC Mismatch. Provided " + _crc + ", calculated " + Crc32.HashToUInt32(_bytes) + " from data. Will not load AssetBundle";
+                _error = "CRC Mismatch. Provided " + _crc + ". Will not load AssetBundle";
+                return;
             }
-            else if (AssetBundle.FromBytes(_bytes) != null)
+            // Loaded once here; assetBundle hands this one on.
+            _assetBundle = AssetBundle.FromBytes(_bytes);
+            if (_assetBundle != null)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(cachePath));
                 File.WriteAllBytes(cachePath, _bytes);
