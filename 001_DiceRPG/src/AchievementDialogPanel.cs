@@ -45,12 +45,12 @@ public class AchievementDialogPanel : MonoBehaviour, IPageControl<AchievementDef
 	{
 		int columns = _grid.constraintCount; //constaingcount = columns
 		int rows = GetElementsPerPage() / columns;
-		// Leftover height is spread across the rows, and half of one gap goes to the top padding.
-		// For example, 600 - 5 * 110 - 20 = 30 gives spacing 6 and a top of 20 + 3.
+		// Leftover height is spread across the rows, and half of one row's share goes to the top
+		// padding. For example, 600 - 5 * 110 - 20 = 30 gives spacing 10 + 6 and a top of 20 + 3.
 		float extraSpace = _parentContainer.GetComponent<RectTransform>().rect.height - (rows * (_grid.cellSize.y + _defaultSpacing.y)) - _defaultPadding.vertical;
 		if (extraSpace > 0) {
 			float spacing = extraSpace / rows;
-			_grid.spacing = new Vector2(_grid.spacing.x, spacing);
+			_grid.spacing = new Vector2(_grid.spacing.x, _defaultSpacing.y + spacing);
 			float top = _defaultPadding.top + spacing / 2f;
 			_grid.padding.top = (int)top;
 		}

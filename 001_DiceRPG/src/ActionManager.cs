@@ -439,7 +439,6 @@ public static class ActionManager
 
 	private static bool UnlockEncounterIndex(string mapID, int index)
 	{
-        mapID = "FOREST_MAP";
 		Dictionary<string, object> eventData = new Dictionary<string, object>();
 		
 		eventData.Add("Index", index);

@@ -192,6 +192,8 @@ public class CombatInspectManager : PFBehaviour {
 
     private void OnDestroy() {
         this._inspectButton.onClick.RemoveListener(OnInspectTapped);
+        EventManager.Instance.Unsubscribe("CombatStateChanged", this.OnCombatStateChanged);
+        EventManager.Instance.Unsubscribe("PlayerPanelPortraitButtonPressed", this.OnPlayerPortraitClicked);
     }
 
     /// <summary>
@@ -349,9 +351,14 @@ public class CombatInspectManager : PFBehaviour {
     }
 
     /// <summary>
-    /// Runs the exit tweens without setting Closing, so they use the 1 s duration.
+    /// Runs the exit tweens without setting Closing, so they use the 1 s duration. Hidden, there is
+    /// nothing to close and no cached button state to restore.
     /// </summary>
     public void EnsureClosed() {
+        if (this._displayState == UiAnimation.UiAnimationDisplayState.Hidden) {
+            return;
+        }
+
         this.PrepareForExit();
     }
 

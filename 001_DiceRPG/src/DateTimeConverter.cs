@@ -30,8 +30,8 @@ public class DateTimeConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
-        // Unboxing needs existingValue to be a boxed DateTime.
-        DateTime deserializedValue = (DateTime)existingValue;
+        // existingValue is null for an array element or a top-level value.
+        DateTime deserializedValue = existingValue is DateTime ? (DateTime)existingValue : default(DateTime);
         // Expects the reader to supply a boxed long; any other numeric type makes this cast throw.
         var readValue = (long)reader.Value;
         if (readValue != 0)

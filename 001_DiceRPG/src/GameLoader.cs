@@ -195,7 +195,10 @@ public class GameLoader : PFBehaviour
         if (requestDuration >= _timeoutDelay)
         {
             LogError("Failed to sign in before timeout delay expired.");
-            _loadingText.text = "Login Timed Out!";
+            if (_loadingText != null)
+            {
+                _loadingText.text = "Login Timed Out!";
+            }
 
             yield return new WaitForSeconds(3.0f);
         }
@@ -263,6 +266,7 @@ public class GameLoader : PFBehaviour
             www.error == null)
         {
             File.WriteAllBytes(Path.Combine(desiredDirectory, fileInfo.Filename), www.bytes);
+            www.Dispose();
             _downloadedCount++;
         }
         else
@@ -271,6 +275,7 @@ public class GameLoader : PFBehaviour
             HandleDataDownloadFailed();
 
             Debug.LogErrorFormat("Failed to download '{0}', error: {1}", fileInfo.Filename, string.IsNullOrEmpty(www.error) ? "none" : www.error);
+            www.Dispose();
             yield break;
         }
     }

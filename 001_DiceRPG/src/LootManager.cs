@@ -529,8 +529,8 @@ public class LootManager {
     }
     
     /// <summary>
-    /// Draws from every entry of the loot table regardless of type. The entry's own type then
-    /// decides which winnings list receives it.
+    /// Draws from the loot table's entries of the rolled type (die or item). The entry's own type
+    /// then decides which winnings list receives it.
     /// </summary>
     private bool TryAwardLoot (LootDefinition winnings, IEncounter encounter, XORShiftRNG rng, AwardType awardType) {
         if (string.IsNullOrEmpty (encounter.LootTable)) {
@@ -544,7 +544,7 @@ public class LootManager {
             return false;
         }
         
-        List<LootTableEntryDefinition> validLoot = new List<LootTableEntryDefinition> (lootTable);
+        List<LootTableEntryDefinition> validLoot = lootTable.FindAll (entry => entry.Type == (awardType == AwardType.Die ? LootTableEntryType.Die : LootTableEntryType.Item));
 
         if (validLoot.Count > 0) {
             AwardLootFromWeightedList (winnings, validLoot, rng);

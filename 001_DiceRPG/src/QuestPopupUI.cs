@@ -46,8 +46,11 @@ public class QuestPopupUI : UiPopup
             Show();
 
             List<PlayerQuest> playerQuests = PlayerController.Instance.Player.ActiveQuests;
-            // Each call creates a new view per quest and never removes views from earlier calls,
-            // so calling it again adds duplicates.
+            // The views of an earlier call are removed, then one view is created per quest.
+            foreach (Transform oldView in _questContainer)
+            {
+                Destroy(oldView.gameObject);
+            }
             for (int i = 0; i < playerQuests.Count; i++)
             {
                 GameObject playerQuestGameObject = Instantiate(_questUIPrefab);

@@ -26,7 +26,11 @@ namespace ParseUtils
 
             runTask.ContinueWith(t =>
             {
-                if (t.IsFaulted || t.IsCanceled)
+                if (t.IsCanceled)
+                {
+                    tcs.SetCanceled();
+                }
+                else if (t.IsFaulted)
                 {
                     tcs.SetException(t.Exception);
                 }
@@ -46,7 +50,11 @@ namespace ParseUtils
                         {
                             ParseUser.BecomeAsync(sessionToken).ContinueWith(task =>
                             {
-                                if (task.IsFaulted || task.IsCanceled)
+                                if (task.IsCanceled)
+                                {
+                                    tcs.SetCanceled();
+                                }
+                                else if (task.IsFaulted)
                                 {
                                     tcs.SetException(task.Exception);
                                 }

@@ -124,8 +124,11 @@ namespace DiceRPG.Tests.Game
         {
             using var game = new GameFixture();
             game.Listen(eventName);
+            object map = null;
+            EventManager.Instance.Subscribe(eventName, (sender, data) => map = data?.GetValueOrDefault("Map"));
             Assert.True(Execute(type, args));
             Assert.Equal(count, game.Events.Count);
+            Assert.Equal(args.StartsWith("CRYPT_MAP") ? "CRYPT_MAP" : null, map);
         }
 
         [Fact]

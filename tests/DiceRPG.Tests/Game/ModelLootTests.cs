@@ -116,7 +116,7 @@ namespace DiceRPG.Tests.Game
         }
 
         [Theory]
-        [InlineData("forest", "", LootManager.AwardType.None, "D:iron_die,I:leather_vest,I:rusty_sword,M:goblin")]
+        [InlineData("forest", "", LootManager.AwardType.None, "D:iron_die,I:leather_vest,I:rusty_sword")]
         [InlineData("crypt", "Colosseum", LootManager.AwardType.None, "M:skeleton")]
         [InlineData("crypt", "", LootManager.AwardType.Minion, "M:skeleton")]
         public void LootIsDrawnFromTheEncountersTable(string table, string tag, LootManager.AwardType tutorialOverride, string expected)
@@ -133,6 +133,8 @@ namespace DiceRPG.Tests.Game
             Assert.Equal(expected, string.Join(",", rewards.Distinct().OrderBy(entry => entry, StringComparer.Ordinal)));
             // Only rolled die/item awards count towards the balance; a tutorial override does not.
             Assert.Equal(table == "forest" ? 150 : 0, Player.DieRewards + Player.ItemRewards);
+            // The rolled type picks the table's entries of that type.
+            Assert.Equal(rewards.Count(reward => reward.StartsWith("D:")), Player.DieRewards);
         }
 
         [Fact]

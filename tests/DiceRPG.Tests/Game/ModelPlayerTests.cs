@@ -79,6 +79,8 @@ namespace DiceRPG.Tests.Game
             var reader = new JsonTextReader(new StringReader(milliseconds.ToString()));
             reader.Read();
             Assert.Equal(date, converter.ReadJson(reader, typeof(DateTime), DateTime.Now, JsonSerializer.CreateDefault()));
+            // An array element or a top-level value comes with no existing value.
+            Assert.Equal(new[] { date }, JsonConvert.DeserializeObject<DateTime[]>("[" + milliseconds + "]", converter));
         }
 
         [Fact]

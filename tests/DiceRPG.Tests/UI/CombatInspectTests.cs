@@ -55,6 +55,9 @@ namespace DiceRPG.Tests.UI
             CombatCamera.GetManager().DiceDisplayedInCollection.Add(shown);
             Engine.RunFrame();
             Assert.False(screen.Blocker.gameObject.activeSelf || screen.Overlay.enabled || screen.Hero.interactable);
+            // Closing what was never opened leaves the buttons as they are.
+            manager.EnsureClosed();
+            Assert.True(screen.Ability.interactable);
 
             // Out of combat the button does nothing, and a state change makes it (and pause) not interactable.
             SetState(CombatState.OutOfCombat);
@@ -95,6 +98,13 @@ namespace DiceRPG.Tests.UI
             // Closed, Escape does not open it.
             PressEscape();
             Assert.Equal(UiAnimation.UiAnimationDisplayState.Hidden, manager.InspectState);
+
+            // Once destroyed, the manager no longer follows the combat state.
+            Object.Destroy(manager.gameObject);
+            Engine.RunFrame();
+            screen.Inspect.interactable = false;
+            SetState(CombatState.BetweenWaves);
+            Assert.False(screen.Inspect.interactable);
         }
 
         [Fact]

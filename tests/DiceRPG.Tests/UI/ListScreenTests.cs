@@ -33,6 +33,11 @@ namespace DiceRPG.Tests.UI
             Assert.True(Engine.RunUntil(() => popup.DisplayState == UiAnimation.UiAnimationDisplayState.Visible));
             Assert.Equal(1f, fade.alpha);
             Assert.Equal(quests, container.Cast<Transform>().Select(view => view.GetComponent<PlayerQuestViewUI>().Quest));
+
+            // Shown again, the popup lists each quest once.
+            popup.Display();
+            Engine.RunFrame();
+            Assert.Equal(quests, container.Cast<Transform>().Select(view => view.GetComponent<PlayerQuestViewUI>().Quest));
         }
 
         [Fact]
@@ -62,7 +67,7 @@ namespace DiceRPG.Tests.UI
             var pages = Make<Text>();
             var panel = Make<AchievementDialogPanel>("_grid", grid, "_achievementCell", cell.gameObject, "_parentContainer", parent.gameObject,
                 "_previousButton", previous, "_nextButton", next, "_pagesText", pages);
-            Assert.Equal((5f, 12), (grid.spacing.y, grid.padding.top));
+            Assert.Equal((15f, 12), (grid.spacing.y, grid.padding.top));
 
             panel.Show();
             Assert.Equal(("1 / 2", 2), (pages.text, grid.transform.Cast<Transform>().Count()));
