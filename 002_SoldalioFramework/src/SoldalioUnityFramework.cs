@@ -145,11 +145,12 @@ namespace Soldalio.Framework
 		            {
 		                if(kvp.Value != null)
 		                {
-		                    // Destroys each component's own child GameObject. The static
-		                    // dictionary itself is left as it is.
+		                    // Destroys each component's own child GameObject.
 		                    Destroy(kvp.Value.gameObject);
 		                }
 		            }
+		            // Emptied, so a framework created later makes its components anew.
+		            _frameworkComponents.Clear();
 		        }
 		    }
 		    catch(Exception ex)
@@ -362,8 +363,8 @@ namespace Soldalio.Framework
 		        if(_frameworkGameObject == null)
 		        {
 		            _frameworkGameObject = new GameObject(FrameworkGameObjectName);
-		            DontDestroyOnLoad(_frameworkGameObject);
 		        }
+		        DontDestroyOnLoad(_frameworkGameObject);
 		    }
 		    return _frameworkGameObject;
 		}
@@ -375,9 +376,9 @@ namespace Soldalio.Framework
 		{
 		    SoldalioUnityFrameworkState oldState = State;
 
-		    // Assumes ShuttingDown is the highest value. Once it is reached no later state is
-		    // stored, and the method only logs and returns false.
-		    if(State < SoldalioUnityFrameworkState.ShuttingDown)
+		    // The states after NonOverwritable (the failures and ShuttingDown) are kept: only
+		    // ShuttingDown replaces a failure. Otherwise the method only logs and returns false.
+		    if(State < SoldalioUnityFrameworkState.NonOverwritable || newState == SoldalioUnityFrameworkState.ShuttingDown)
 		    {
 		        State = newState;
 		    }

@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Soldalio.Framework;
 using Soldalio.Framework.AnalyticsSystem;
+using Soldalio.Framework.ConfigurationSystem;
 using Soldalio.Framework.DefinitionsSystem;
 using Soldalio.Framework.GameVariablesSystem;
 using Soldalio.Framework.Plugins.Prime31;
@@ -49,6 +51,17 @@ namespace DiceRPG.Tests
             Engine.RunFrame();
             Assert.True(SoldalioUnityFramework.GetFramework() == null);
             Assert.Null(GameObject.Find("SoldalioUnityFramework"));
+        }
+
+        [Fact]
+        public void AServiceThatFailsToInitializeLeavesTheFrameworkFailed()
+        {
+            using var scene = new TestScene();
+            var framework = SoldalioUnityFramework.GetFramework();
+            typeof(ConfigurationManager).GetProperty("Settings").SetValue(ConfigurationManager.GetManager(), null);
+            framework.Initialize();
+            Assert.Equal(SoldalioUnityFrameworkState.ServicesInitializationFailed, SoldalioUnityFramework.State);
+            Assert.Contains(scene.Errors, error => error.StartsWith("Service initialization failed!"));
         }
 
         [Fact]
@@ -99,8 +112,18 @@ namespace DiceRPG.Tests
             var framework = SoldalioUnityFramework.GetFramework();
             framework.Initialize();
             var purchases = framework.Purchases;
-            // The store answers prices in a later frame; a product it does not know keeps the defined price.
-            Assert.True(Engine.RunUntil(() => purchases.AvailablePurchases != null && purchases.AvailablePurchases[0].Price == 1.49));
+            // The store answers prices in a later frame, read the same on a device with a decimal comma; a product it does
+            // not know keeps the defined price.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(Engine.RunUntil(() => purchases.AvailablePurchases != null && purchases.AvailablePurchases[0].Price == 1.49));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(new[] { "gems_pack_small", "gold_pack_small" }, purchases.AvailablePurchases.Select(purchase => purchase.ProductID));
             Assert.Equal(1.99, purchases.AvailablePurchases[1].Price);
             Assert.Equal(PurchaseType.CurrencyPack, purchases.GetPurchaseType("gold_pack_small"));
@@ -172,6 +195,11 @@ namespace DiceRPG.Tests
             Assert.Equal(new[] { "first", "two" }, manager.Definitions.Select(definition => definition.Name));
             Assert.Equal("last", manager.GetDefinition(1).Name);
             Assert.Null(manager.GetDefinition(3));
+
+            // Loaded again, the list holds each definition once.
+            manager.Load("defs.json");
+            Assert.True(Engine.RunUntil(() => manager.WaitForLoadComplete() == null));
+            Assert.Equal(new[] { "first", "two" }, manager.Definitions.Select(definition => definition.Name));
 
             manager.Load("missing.json");
             Assert.True(Engine.RunUntil(() => manager.WaitForLoadComplete() == null));

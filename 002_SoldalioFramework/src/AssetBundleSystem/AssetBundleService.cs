@@ -167,6 +167,7 @@ namespace Soldalio.Framework.AssetBundleSystem
             this.BundlesDownloaded = -1;
             this.Progress = 0.0f;
             this.FailedBundleDownloads = 0;
+            this.BytesToDownload = 0;
 
             this.State = AssetBundleState.Scanning;
 
@@ -238,8 +239,6 @@ namespace Soldalio.Framework.AssetBundleSystem
                             if (!Caching.IsVersionCached(lAssetBundleData.URL, lAssetBundleData.FileVersion))
                             {
                                 missingAssetBundles.Add(lAssetBundleData);
-                                // BytesToDownload is not reset, so a second pass adds to whatever
-                                // an earlier, interrupted pass left.
                                 this.BytesToDownload += lAssetBundleData.FileSize;
                             }
                             else

@@ -143,8 +143,9 @@ namespace Soldalio.Framework.DefinitionsSystem
         {
             if (definitionData != null)
             {
-                // The map is replaced on every non-null load.
+                // The list and the map are replaced on every non-null load.
                 _definitionsMap = new Dictionary<int, TDefinition>();
+                _definitions.Clear();
 
                 for (int index = 0; index < definitionData.Count; index++)
                 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Soldalio.Framework.ConfigurationSystem;
 using Soldalio.Framework.Plugins.Prime31;
 using Soldalio.Framework.Utilities;
@@ -73,9 +74,10 @@ namespace Soldalio.Framework.PurchasesSystem
 
                         double productPrice;
 
-                        // Parses with the current culture. A price string with a currency symbol,
-                        // such as "$0.99", fails, and the definition keeps its earlier price.
-                        if (double.TryParse(product.price, out productPrice))
+                        // The store's price is a plain number, so it is parsed with the invariant
+                        // culture. A price string with a currency symbol, such as "$0.99", fails,
+                        // and the definition keeps its earlier price.
+                        if (double.TryParse(product.price, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out productPrice))
                         {
                             if (!_productPurchaseMap.TryGetValue(product.productId, out purchaseInfo))
                             {
