@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using DiceRPG.ServiceModel.Types.Definition;
 using DiceRPG.ServiceModel.Types;
@@ -27,7 +28,7 @@ public static class ActionManager
 	}
 
 	/// <summary>
-	/// Parsing follows the current culture's number format.
+	/// Game data writes numbers with a decimal point, so they are parsed with the invariant culture.
 	/// </summary>
 	private static bool ValidateSingleFloat(List<string> args, ref float value)
 	{
@@ -36,7 +37,7 @@ public static class ActionManager
 			return false;
 		}
 
-		return float.TryParse(args[0], out value);
+		return float.TryParse(args[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
 	}
 	#endregion
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using DiceRPG.ServiceModel.Types;
 using DiceRPG.ServiceModel.Types.Definition;
@@ -60,7 +61,17 @@ namespace DiceRPG.Tests.Game
             Player.AddStatusEffect(Effect("Vulnerable"));
             Player.EquippedDice[0].CurrentCooldown = 2;
 
-            Assert.True(Execute(type, args));
+            // Game data reads the same on a device with a decimal comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(Execute(type, args));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             var values = new Dictionary<string, int>
             {
                 { "Health", Player.CurrentHealth }, { "Mana", Player.CurrentMana }, { "Stamina", PlayerController.Instance.CurrentStamina },
