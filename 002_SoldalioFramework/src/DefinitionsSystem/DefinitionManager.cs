@@ -124,13 +124,12 @@ namespace Soldalio.Framework.DefinitionsSystem
                 // are logged here and not rethrown.
                 try
                 {
-                    var vdd = definitionLoader.Result;
-                    List<TDefinition> definitionsData = vdd.DefinitionData;
+                    var versionedDefinitions = definitionLoader.Result;
                     // The version is set before LoadDefinitions so that OnDefinitionsLoaded
                     // overrides can read it.
-                    DefinitionVersion = vdd.DefinitionVersion;
+                    DefinitionVersion = versionedDefinitions.DefinitionVersion;
 
-                    LoadDefinitions(definitionsData);
+                    LoadDefinitions(versionedDefinitions.DefinitionData);
                 }
                 catch (Exception ex)
                 {

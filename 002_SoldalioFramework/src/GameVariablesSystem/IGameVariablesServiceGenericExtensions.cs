@@ -15,24 +15,24 @@ namespace Soldalio.Framework.GameVariablesSystem
         public static T GetValueOrDefault<T>(this IGameVariablesService service, int id, T defaultValue)
         {
             // A missing ID gives back defaultValue unconverted.
-            object converted = service.GetRawValue(id, defaultValue);
+            object rawValue = service.GetRawValue(id, defaultValue);
             T realized = defaultValue;
 
             try
             {
                 // A null raw value keeps defaultValue.
-                if (converted != null)
+                if (rawValue != null)
                 {
                     Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
 
                     // Enums convert to their underlying type first. Example: a stored long 2
                     // becomes int 2 and then unboxes to an int-based enum.
                     if (type.IsEnum)
-                        realized = (T)Convert.ChangeType(converted, Enum.GetUnderlyingType(type));
-                    else if (converted is IConvertible)
-                        realized = (T)Convert.ChangeType(converted, type);
+                        realized = (T)Convert.ChangeType(rawValue, Enum.GetUnderlyingType(type));
+                    else if (rawValue is IConvertible)
+                        realized = (T)Convert.ChangeType(rawValue, type);
                     else
-                        realized = (T)converted;
+                        realized = (T)rawValue;
                 }
             } 
             catch
