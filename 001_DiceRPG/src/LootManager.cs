@@ -4,6 +4,7 @@ using DiceRPG.ServiceModel;
 using DiceRPG.ServiceModel.Types;
 using DiceRPG.ServiceModel.Types.Definition;
 using Soldalio.Framework;
+using Soldalio.Framework.GameVariablesSystem;
 using Soldalio.Framework.Logging;
 
 public class LootManager {
@@ -93,11 +94,11 @@ public class LootManager {
         // Boss is checked first, so an encounter tagged both Boss and Miniboss gets only the boss
         // adjustment (default +2 levels).
         if ( encounter.Tags.Contains(EncounterTags.Boss) ) {
-            var levelDiff = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int>( SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.BossLevelAdjustment, 2 );
+            var levelDiff = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.BossLevelAdjustment, 2);
             averageLevel += levelDiff;
         }
         else if ( encounter.Tags.Contains(EncounterTags.Miniboss) ) {
-            var levelDiff = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int>( SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.MinibossLevelAdjustment, 1 );
+            var levelDiff = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.MinibossLevelAdjustment, 1);
             averageLevel += levelDiff;
         }
 
@@ -107,8 +108,7 @@ public class LootManager {
         }
         // A missing table entry falls back to 1 per combatant, so the reward becomes the combatant
         // count instead of failing. For example, a level-6 entry of 10 with 3 combatants gives 30.
-        int gold = (goldReward.HasValue ? goldReward.Value : 1) * numCombatants;
-        return gold;
+        return (goldReward.HasValue ? goldReward.Value : 1) * numCombatants;
     }
 
     private int CalculateExperienceReward (CombatStateBlob currentCombatState) {
@@ -119,11 +119,11 @@ public class LootManager {
         IEncounter encounter = currentCombatState.CurrentEncounter;
         
         if ( encounter.Tags.Contains(EncounterTags.Boss) ) {
-            var levelDiff = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int>( SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.BossExperienceLevelAdjustment, 5 );
+            var levelDiff = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.BossExperienceLevelAdjustment, 5);
             averageLevel += levelDiff;
         }
         else if ( encounter.Tags.Contains(EncounterTags.Miniboss) ) {
-            var levelDiff = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int>( SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.MinibossExperienceLevelAdjustment, 3 );
+            var levelDiff = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.MinibossExperienceLevelAdjustment, 3);
             averageLevel += levelDiff;
         }
         
@@ -134,8 +134,7 @@ public class LootManager {
         if ( !xpReward.HasValue ) {
             UnityEngine.Debug.LogWarning ( string.Format ( "missing experience reward for relative level {0}", levelDifference ) );
         }
-        int xp = (xpReward.HasValue ? xpReward.Value : 1) * numCombatants;
-        return xp;
+        return (xpReward.HasValue ? xpReward.Value : 1) * numCombatants;
     }
     
     public LootDefinition GetLootFromTagAndLevel (CombatStateBlob currentCombatState, XORShiftRNG rng) {
@@ -171,19 +170,19 @@ public class LootManager {
         
         int starRating = CombatManager.GetCurrentCompletionStars();
         
-        int CalculatedGold = CalculateGoldReward ( currentCombatState );
+        int calculatedGold = CalculateGoldReward ( currentCombatState );
         // Stars scale gold and round down. 100 gold becomes 80 at one star and 120 at three stars
         // with the default values. Any other star count leaves gold unscaled.
         if (starRating == 1) {
-            CalculatedGold = (int)UnityEngine.Mathf.Floor (CalculatedGold * Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<float> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.GoldMinimumPercent, 0.8f));
+            calculatedGold = (int)UnityEngine.Mathf.Floor (calculatedGold * SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<float>(VariableKeys.GoldMinimumPercent, 0.8f));
         }
         if (starRating == 2) {
-            CalculatedGold = (int)UnityEngine.Mathf.Floor (CalculatedGold * Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<float> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.GoldMidScorePercent, 1f));
+            calculatedGold = (int)UnityEngine.Mathf.Floor (calculatedGold * SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<float>(VariableKeys.GoldMidScorePercent, 1f));
         }
         if (starRating == 3) {
-            CalculatedGold = (int)UnityEngine.Mathf.Floor (CalculatedGold * Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<float> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.GoldMaxPercent, 1.2f));
+            calculatedGold = (int)UnityEngine.Mathf.Floor (calculatedGold * SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<float>(VariableKeys.GoldMaxPercent, 1.2f));
         }
-        winnings.Gold = CalculatedGold;
+        winnings.Gold = calculatedGold;
 
         bool guaranteedDrop = false;
 
@@ -250,8 +249,7 @@ public class LootManager {
             // picks uniformly from every definition of that kind, not from the encounter's loot
             // table.
             if ( UnityEngine.Debug.isDebugBuild && currentCombatState.ForceAwardType != AwardType.None ) {
-                AwardType forceItemType = currentCombatState.ForceAwardType;
-                switch ( forceItemType ) {
+                switch ( currentCombatState.ForceAwardType ) {
                     case AwardType.Item:
                         AwardItemFromList ( winnings, DefinitionManager.Items, rng );
                         break;
@@ -276,7 +274,7 @@ public class LootManager {
                 }
                 // if no die or item was awarded, then award an item
                 if (!guaranteedDrop) {
-                    TryAwardItem (winnings, encounter, rng, !(encounter.EncounterType == EncounterType.PVP));
+                    TryAwardItem (winnings, encounter, rng, encounter.EncounterType != EncounterType.PVP);
                 }
             }
         }
@@ -301,9 +299,9 @@ public class LootManager {
             int roll = rng.Random (100);
             // A roll below the threshold gives a die. At the default 50 the odds are even.
             int rewardThreshold = 50;
-            int lowerDesiredPercent = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.LootDesiredPercentChanceToRewardLowerType, 80);
-            int higherDesiredPercent = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.LootDesiredPercentChanceToRewardHigherType, 80);
-            int differentialCutoff = Soldalio.Framework.GameVariablesSystem.IGameVariablesServiceGenericExtensions.GetValueOrDefault<int> (SoldalioUnityFramework.GetFramework().GameVariables, VariableKeys.LootDifferentialCutoff, 3);
+            int lowerDesiredPercent = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.LootDesiredPercentChanceToRewardLowerType, 80);
+            int higherDesiredPercent = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.LootDesiredPercentChanceToRewardHigherType, 80);
+            int differentialCutoff = SoldalioUnityFramework.GetFramework().GameVariables.GetValueOrDefault<int>(VariableKeys.LootDifferentialCutoff, 3);
             //Since the rewards themselves can't be shifted all that much we can't be sure we can normalize the rates of the reward types.
             //Instead we just do forced shifting in the case we're off by a lot.
             if ( UnityEngine.Mathf.Abs (PlayerController.Instance.Player.DieRewards - PlayerController.Instance.Player.ItemRewards) >= differentialCutoff ) {
@@ -489,23 +487,23 @@ public class LootManager {
         if (!ParameterDataManager.LootTables.TryGetValue (encounter.LootTable, out lootTable)) {
             return false;
         }
-        List<LootTableEntryDefinition> validDies = new List<LootTableEntryDefinition>();
+        List<LootTableEntryDefinition> validDice = new List<LootTableEntryDefinition>();
         for (int i=0; i<lootTable.Count; i++) {
             LootTableEntryDefinition entry = lootTable[i];
             if (entry.Type != LootTableEntryType.Die) continue;
-            validDies.Add (entry);
+            validDice.Add (entry);
         }
 
-        if (validDies.Count > 0) {
-            AwardDieFromWeightedList (winnings, validDies, rng);
+        if (validDice.Count > 0) {
+            AwardDieFromWeightedList (winnings, validDice, rng);
             return true;
         }
     
         return false;
     }
     
-    private void AwardDieFromList (LootDefinition winnings, List<DieDefinition> validDies, XORShiftRNG rng) {
-        DieDefinition die = validDies [rng.Random (validDies.Count)];
+    private void AwardDieFromList (LootDefinition winnings, List<DieDefinition> validDice, XORShiftRNG rng) {
+        DieDefinition die = validDice [rng.Random (validDice.Count)];
         winnings.Dice.Add (new InstanceData (die.ID, System.Guid.NewGuid()));
     }
     
