@@ -302,11 +302,11 @@ public static class ActionManager
 		string currentTargetID = CombatManager.Instance.CurrentCombatState.CurrentlyTargetedDefenderID;
 		var target = CombatManager.Instance.GetCombatantWithID(currentTargetID);
         bool skipDamageTargetCheck = false;
-        var se = DefinitionManager.GetDefinition<StatusEffectDefinition>(args[0]);
-        if(se != null && se.Metadata != null
-            && se.Metadata.ContainsKey("SkipDamageTargetCheck"))
+        var definition = DefinitionManager.GetDefinition<StatusEffectDefinition>(args[0]);
+        if(definition != null && definition.Metadata != null
+            && definition.Metadata.ContainsKey("SkipDamageTargetCheck"))
         {
-            skipDamageTargetCheck = (bool)se.Metadata["SkipDamageTargetCheck"];
+            skipDamageTargetCheck = (bool)definition.Metadata["SkipDamageTargetCheck"];
         }
 		if(target.CurrentHealth > 0)
 		{
@@ -397,10 +397,10 @@ public static class ActionManager
 	public static bool AwardEquipment(List<string> args)
 	{
 		bool forceOwnedState;
-		bool result = Boolean.TryParse(args[args.Count-1], out forceOwnedState);
+		bool hasForceOwnedFlag = Boolean.TryParse(args[args.Count-1], out forceOwnedState);
 
 		int awardCount = args.Count;
-		if(result)
+		if(hasForceOwnedFlag)
 		{
 			awardCount--;
 		}
@@ -423,13 +423,13 @@ public static class ActionManager
 	/// </summary>
 	public static bool AwardDie (List<string> args)
 	{
-		args.ForEach ((a => {
-			Die newDie = new Die(a);
+		args.ForEach (dieId => {
+			Die newDie = new Die(dieId);
 			
 			Dictionary<string,object> eventData = new Dictionary<string, object>();
 			eventData.Add("Die",newDie);
 			EventManager.Instance.RaiseEvent("PlayerAwardedDie", null, eventData);
-		}));
+		});
 		return true;
 	}
 

@@ -69,10 +69,9 @@ public class BattleTrailEffectManager : PFBehaviour
     /// </summary>
     public void PerformTrailEffect(TrailType trailType, float duration, Transform source, Transform target)
     {
-        GameObject trail = null;
-        Vector2 targetPos = Vector3.zero;
+        Vector2 targetPos = Vector2.zero;
 
-        trail = this.FetchAvailableTrail(trailType);
+        GameObject trail = this.FetchAvailableTrail(trailType);
 
         if (source != null && trail != null)
         {
@@ -187,25 +186,19 @@ public class BattleTrailEffectManager : PFBehaviour
     /// </summary>
     private void HideAllTrails()
     {
-        GameObject[] attack = this._attackTrails;
-        for (int i = 0; i < attack.Length; i++)
+        foreach (GameObject trail in this._attackTrails)
         {
-            GameObject t = attack[i];
-            t.SetActive(false);
+            trail.SetActive(false);
         }
 
-        GameObject[] aoe = this._aoeTrails;
-        for (int i = 0; i < aoe.Length; i++)
+        foreach (GameObject trail in this._aoeTrails)
         {
-            GameObject t = aoe[i];
-            t.SetActive(false);
+            trail.SetActive(false);
         }
 
-        GameObject[] manaGained = this._manaGainedTrails;
-        for (int i = 0; i < manaGained.Length; i++)
+        foreach (GameObject trail in this._manaGainedTrails)
         {
-            GameObject t = manaGained[i];
-            t.SetActive(false);
+            trail.SetActive(false);
         }
     }
 }

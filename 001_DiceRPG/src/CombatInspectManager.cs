@@ -32,15 +32,15 @@ public static class InspectMode {
             // Disabled; setting Disabled also clears the enabled flag so later sets are ignored.
             if (!_inspectModeEnabled) return;
             _inspectModeState = value;
-            InspectMode._inspectModeEnabled = value != InspectModeStates.Disabled;
+            _inspectModeEnabled = value != InspectModeStates.Disabled;
         }
     }
 
     public static void EnableInspectMode() {
         // The flag must be raised before the assignment below, otherwise the setter would ignore
         // it and the state would stay Disabled.
-        InspectMode._inspectModeEnabled = true;
-        InspectMode.InspectModeState = InspectModeStates.EnabledWithNoSelection;
+        _inspectModeEnabled = true;
+        InspectModeState = InspectModeStates.EnabledWithNoSelection;
     }
 }
 
@@ -224,7 +224,7 @@ public class CombatInspectManager : PFBehaviour {
         InspectMode.EnableInspectMode();
         // Position is read after Reset, and the zoom target is computed from it rather than from
         // the cached local position.
-        var dieParentDestPos = this._dieParentTransform.position;
+        var dieParentStartPosition = this._dieParentTransform.position;
 
         this.InspectState = UiAnimation.UiAnimationDisplayState.Opening;
 
@@ -233,14 +233,14 @@ public class CombatInspectManager : PFBehaviour {
         this._abilityButton.interactable = true;
 
         // dice will zoom in to fill the screen.
-        this._dieParentTransform.DOMove(dieParentDestPos + Vector3.back * 35.0f, 0.25f).SetEase(Ease.OutExpo);
+        this._dieParentTransform.DOMove(dieParentStartPosition + Vector3.back * 35.0f, 0.25f).SetEase(Ease.OutExpo);
         this._light.DOShadowStrength(0.0f, 0.25f);
 
         // guardian dice / enemy dice will zoom at different distances
         if (this.CombatState == CombatState.BetweenWaves) {
             // Between waves a second DOMove on the same transform is started with a 41 unit
             // offset, so the dice finish 6 units closer than in other states.
-            this._dieParentTransform.DOMove(dieParentDestPos + Vector3.back * 41.0f, 0.25f).SetEase(Ease.OutExpo);
+            this._dieParentTransform.DOMove(dieParentStartPosition + Vector3.back * 41.0f, 0.25f).SetEase(Ease.OutExpo);
             var dieList = CombatCamera.GetManager().DiceDisplayedInCollection;
             foreach (var die in dieList) {
                 die.ExplodeFaces(0.5f, 0.7f, 0.5f, true, false);
@@ -278,28 +278,28 @@ public class CombatInspectManager : PFBehaviour {
     private void PrepareForExit() {
         // Closing from the toggle uses 0.25 s; any other state, such as a call through
         // EnsureClosed, uses 1 s.
-        var time = this._displayState == UiAnimation.UiAnimationDisplayState.Closing ? 0.25f : 1.0f;
+        var duration = this._displayState == UiAnimation.UiAnimationDisplayState.Closing ? 0.25f : 1.0f;
 
         // dice return to normal
-        this._dieParentTransform.DOLocalMove(this._dieParentTransformOriginalLocalPosition, time).SetEase(Ease.InOutExpo);
-        this._light.DOShadowStrength(this._originalLightShadowStrength, time).SetEase(Ease.InSine);
+        this._dieParentTransform.DOLocalMove(this._dieParentTransformOriginalLocalPosition, duration).SetEase(Ease.InOutExpo);
+        this._light.DOShadowStrength(this._originalLightShadowStrength, duration).SetEase(Ease.InSine);
         var dieList = CombatCamera.GetManager().DiceDisplayedInCollection;
         foreach (var die in dieList) {
             die.CollapseFaces(false);
-            this.FadeDieCounter(die, false, time);
+            this.FadeDieCounter(die, false, duration);
         }
         // background is no longer darkened and probability statics go back to normal
-        this._backgroundBlockerGroup.DOFade(0.0f, time).SetEase(Ease.OutQuart).OnComplete(() => {
+        this._backgroundBlockerGroup.DOFade(0.0f, duration).SetEase(Ease.OutQuart).OnComplete(() => {
             this.ExitInspectMode();
         });
         // hero hp / energy bar returns!
-        this._heroStatBarsGroup.DOFade(1.0f, time).SetEase(Ease.OutQuart);
+        this._heroStatBarsGroup.DOFade(1.0f, duration).SetEase(Ease.OutQuart);
 
         // all good guys info returns
-        this._encounterInfoHeaderGroup.DOFade(1.0f, time).SetEase(Ease.OutQuart);
+        this._encounterInfoHeaderGroup.DOFade(1.0f, duration).SetEase(Ease.OutQuart);
 
         // encounter header grows back (bad guys hp, wave /round info, etc.)
-        this._encounterStatusHeaderGroup.DOFade(1.0f, time).SetEase(Ease.OutQuart);
+        this._encounterStatusHeaderGroup.DOFade(1.0f, duration).SetEase(Ease.OutQuart);
 
         // buttons return to the interactable state they had before inspecting
         this._heroButton.interactable = this._cachedHeroButtonInteractableState;
@@ -382,7 +382,7 @@ public class CombatInspectManager : PFBehaviour {
             powerDef.DisplayName,
             powerDef.Description,
             powerDef.ManaCost.ToString(),
-            UnityEngine.UI.AtlasManager.GetSprite(powerDef.Sprite));
+            AtlasManager.GetSprite(powerDef.Sprite));
     }
 
     /// <summary>

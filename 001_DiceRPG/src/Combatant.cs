@@ -57,11 +57,11 @@ public abstract class Combatant : ICombatant
             {
                 // Measures the change from the capped old value. With max 10, current 12 set to 8,
                 // this reports -2, not -4, so health held above the cap is not counted as lost.
-                int realDamage = value - Math.Min(_maxHealth, _currentHealth);
+                int healthChange = value - Math.Min(_maxHealth, _currentHealth);
                 _currentHealth = value;
 
                 if (HealthChanged != null)
-                    HealthChanged(this, realDamage, 0);
+                    HealthChanged(this, healthChange, 0);
             }
         }
     }

@@ -34,10 +34,10 @@ public class DRPGManagersContainer : PFBehaviour
     {
         if (!_shuttingDown && _instance == null)
         {
-            GameObject gameObject = GetContainerGameObject();
-            if (gameObject != null)
+            GameObject containerGameObject = GetContainerGameObject();
+            if (containerGameObject != null)
             {
-                _instance = gameObject.AddComponent<DRPGManagersContainer>();
+                _instance = containerGameObject.AddComponent<DRPGManagersContainer>();
                 if (_instance == null) Soldalio.Framework.Logging.Logger.GetLogger().Error("DRPGManagersContainer singleton instance creation failed!");
             }
         }
@@ -79,13 +79,13 @@ public class DRPGManagersContainer : PFBehaviour
                         typeName = typeName.Substring(nsDotPosition + 1);
                     }
 
-                    GameObject instantiatedManagerPrefab = new GameObject(typeName);
+                    GameObject managerGameObject = new GameObject(typeName);
 
-                    theComponent = instantiatedManagerPrefab.AddComponent<TComponent>();
+                    theComponent = managerGameObject.AddComponent<TComponent>();
 
                     // Parenting under the persistent container lets the manager survive scene
                     // loads too.
-                    instantiatedManagerPrefab.transform.parent = containerGameObject.transform;
+                    managerGameObject.transform.parent = containerGameObject.transform;
 
                     // Add throws on a duplicate key; the catch then logs and returns the component
                     // already created.
@@ -130,10 +130,10 @@ public class DRPGManagersContainer : PFBehaviour
                         typeName = typeName.Substring(nsDotPosition + 1);
                     }
 
-                    UnityEngine.Object containerPrefab = Resources.Load(resourcesPath);
-                    if (containerPrefab != null)
+                    UnityEngine.Object managerPrefab = Resources.Load(resourcesPath);
+                    if (managerPrefab != null)
                     {
-                        GameObject instantiatedManagerPrefab = Instantiate(containerPrefab) as GameObject;
+                        GameObject instantiatedManagerPrefab = Instantiate(managerPrefab) as GameObject;
                         if (instantiatedManagerPrefab != null)
                         {
                             theComponent = instantiatedManagerPrefab.GetComponent<TComponent>();
@@ -152,7 +152,7 @@ public class DRPGManagersContainer : PFBehaviour
                             else
                             {
                                 Destroy(instantiatedManagerPrefab);
-                                Destroy(containerPrefab);
+                                Destroy(managerPrefab);
 
                                 LogError("{0} component not found on instantiated manager prefab!", typeName);
                             }
@@ -185,7 +185,7 @@ public class DRPGManagersContainer : PFBehaviour
     /// Drops the cache entry before destroying, so a later request builds a fresh manager even if
     /// Destroy is deferred to the end of the frame.
     /// </summary>
-    internal void RemoveFrameworkComponent<TComponent>() where TComponent : MonoBehaviour
+    internal void RemoveContainerComponent<TComponent>() where TComponent : MonoBehaviour
     {
         Type compType = typeof(TComponent);
         MonoBehaviour value = null;

@@ -82,9 +82,9 @@ public class EncounterInfo : PFBehaviour
 
         if (_mapEncounter != null)
         {
-            bool isColoseum = _mapEncounter.Tags != null && _mapEncounter.Tags.Contains(EncounterTags.Colosseum);
+            bool isColosseum = _mapEncounter.Tags != null && _mapEncounter.Tags.Contains(EncounterTags.Colosseum);
 
-            if (isColoseum && _serverDateTime == DateTime.MinValue)
+            if (isColosseum && _serverDateTime == DateTime.MinValue)
             {
                 // The first colosseum show has no server time yet, so it fetches it and re-enters
                 // Show; the callback sets the time, so the second pass falls through. Hide resets
@@ -98,9 +98,7 @@ public class EncounterInfo : PFBehaviour
                 return;
             }
 
-            // This local shadows the _cost Text field; the field is reached through this._cost
-            // below.
-            int _cost = _mapEncounter.StaminaCost;
+            int cost = _mapEncounter.StaminaCost;
 
             if (PlayerController.Instance.CurrentStamina < _mapEncounter.StaminaCost)
             {
@@ -120,21 +118,21 @@ public class EncounterInfo : PFBehaviour
                     _starsPanel.gameObject.SetActive(true);
                     _starsPanel.DisplayStars(PlayerController.Instance.Player.EncounterStars(_mapEncounter));
 
-                    var s = new System.Text.StringBuilder();
+                    var waveText = new System.Text.StringBuilder();
                     // Shows a range such as "3 - 5" when the counts differ, or a single number
                     // when they are equal.
                     if (_mapEncounter.WaveCountMin != _mapEncounter.WaveCountMax)
                     {
-                        s.Append(_mapEncounter.WaveCountMin).Append(" - ").Append(_mapEncounter.WaveCountMax);
+                        waveText.Append(_mapEncounter.WaveCountMin).Append(" - ").Append(_mapEncounter.WaveCountMax);
                     }
                     else
                     {
-                        s.Append(_mapEncounter.WaveCountMax);
+                        waveText.Append(_mapEncounter.WaveCountMax);
                     }
 
-                    _waves.text = s.ToString();
+                    _waves.text = waveText.ToString();
 
-                    if (isColoseum)
+                    if (isColosseum)
                     {
                         bool freeAttempt = true;
                         _costImage.sprite = _goldSprite;
@@ -148,8 +146,8 @@ public class EncounterInfo : PFBehaviour
                         }
                         // A free attempt sets the cost to 0. That value drives both the "free"
                         // label and the recording of the free entry on click.
-                        _cost = freeAttempt ? 0 : _mapEncounter.GoldCost;
-                        _goldEntranceCost = _cost;
+                        cost = freeAttempt ? 0 : _mapEncounter.GoldCost;
+                        _goldEntranceCost = cost;
                     }
                 }
 
@@ -175,17 +173,17 @@ public class EncounterInfo : PFBehaviour
             }
 
 
-            if (isColoseum && _cost == 0)
+            if (isColosseum && cost == 0)
             {
-                this._cost.text = LocalizationManager.GetTermTranslation("TEXT_ENCOUNTER_COST_FREE");
+                _cost.text = LocalizationManager.GetTermTranslation("TEXT_ENCOUNTER_COST_FREE");
             }
             else
             {
-                this._cost.text = _cost.ToString();
+                _cost.text = cost.ToString();
             }
             // Colosseum keeps the cost row visible even when free, so the free label shows; other
             // encounters hide it at zero cost.
-            _costContainer.SetActive(_cost > 0 || isColoseum);
+            _costContainer.SetActive(cost > 0 || isColosseum);
 
             _canvas.SetActive(true);
 

@@ -139,25 +139,25 @@ public class GameLoader : PFBehaviour
 
             if (_isBanned == true)
             {
-                string incorrectVersionText = I2.Loc.ScriptLocalization.Get("USER_BANNED_TEXT");
-                string versionWarningText = I2.Loc.ScriptLocalization.Get("BANNED_WARNING_TEXT");
-                if (string.IsNullOrEmpty(incorrectVersionText))
+                string bannedHeaderText = I2.Loc.ScriptLocalization.Get("USER_BANNED_TEXT");
+                string bannedWarningText = I2.Loc.ScriptLocalization.Get("BANNED_WARNING_TEXT");
+                if (string.IsNullOrEmpty(bannedHeaderText))
                 {
-                    incorrectVersionText = "You Are Banned";
+                    bannedHeaderText = "You Are Banned";
                 }
-                if (string.IsNullOrEmpty(versionWarningText))
+                if (string.IsNullOrEmpty(bannedWarningText))
                 {
-                    versionWarningText = "You have been banned! Try again later.";
+                    bannedWarningText = "You have been banned! Try again later.";
                 }
 
                 if (InternetReachabilityVerifier.Instance.status != InternetReachabilityVerifier.Status.NetVerified)
                 {
-                    incorrectVersionText = I2.Loc.ScriptLocalization.Get("TEXT_NO_INTERNET");
-                    versionWarningText = I2.Loc.ScriptLocalization.TEXT_NO_SERVER_CHECK_CONNECT;
+                    bannedHeaderText = I2.Loc.ScriptLocalization.Get("TEXT_NO_INTERNET");
+                    bannedWarningText = I2.Loc.ScriptLocalization.TEXT_NO_SERVER_CHECK_CONNECT;
                 }
 
-                _headerTitleText.text = incorrectVersionText;
-                _warningText.text = versionWarningText;
+                _headerTitleText.text = bannedHeaderText;
+                _warningText.text = bannedWarningText;
 
                 Gradient gradient = _headerTitleText.GetComponent<Gradient>();
 
@@ -326,12 +326,12 @@ public class GameLoader : PFBehaviour
             }
 
             HashSet<string> knownFiles = new HashSet<string>();
-            System.IO.FileInfo[] existingFilesList = cacheInfo.GetFiles("*");
-            Dictionary<string, System.IO.FileInfo> existingFiles = new Dictionary<string, System.IO.FileInfo>();
+            FileInfo[] existingFilesList = cacheInfo.GetFiles("*");
+            Dictionary<string, FileInfo> existingFiles = new Dictionary<string, FileInfo>();
 
             for (int i = 0; i < existingFilesList.Length; ++i)
             {
-                System.IO.FileInfo fi = existingFilesList[i];
+                FileInfo fi = existingFilesList[i];
                 existingFiles.Add(fi.Name, fi);
             }
             
@@ -351,7 +351,7 @@ public class GameLoader : PFBehaviour
                     using (FileStream fs = File.OpenRead(Path.Combine(desiredDirectory, fileInfo.Filename)))
                     {
                         byte[] hash = sha.ComputeHash(fs);
-                        string hashString = System.BitConverter.ToString(hash).Replace("-", string.Empty);
+                        string hashString = BitConverter.ToString(hash).Replace("-", string.Empty);
                         hashString = hashString.ToLower();
                         if (hashString != fileInfo.Hash)
                         {
@@ -425,13 +425,13 @@ public class GameLoader : PFBehaviour
             _loadingText.text = I2.Loc.ScriptLocalization.TEXT_LOADING_GAME_COLON + (startingProgress * 100.0f).ToString("0") + "%";
         }
 
-        AsyncOperation loadRoutine = SceneManager.LoadSceneAsync(_nextSceneName, LoadSceneMode.Additive);
+        AsyncOperation loadOperation = SceneManager.LoadSceneAsync(_nextSceneName, LoadSceneMode.Additive);
 
-        while (!loadRoutine.isDone)
+        while (!loadOperation.isDone)
         {
             if (_loadingText != null && _loadingProgress != null)
             {
-                currentProgress = startingProgress + (remainingProgress * loadRoutine.progress);
+                currentProgress = startingProgress + (remainingProgress * loadOperation.progress);
                 _loadingProgress.value = currentProgress;
                 _loadingText.text = "Loading Game: " + (currentProgress * 100.0f).ToString("0") + "%";
             }

@@ -11,7 +11,7 @@ using Parse;
 /// <summary>
 /// Backend-stored player notification. Each property maps to a backend field through its attribute.
 /// </summary>
-[ParseClassNameAttribute("Notification")]
+[ParseClassName("Notification")]
 public class Notification : ParseObject
 {
     /// <summary>
@@ -32,7 +32,7 @@ public class Notification : ParseObject
         get { return (NotificationType)Enum.Parse(typeof(NotificationType), TypeString); }
         set { TypeString = value.ToString(); }
     }
-    [ParseFieldNameAttribute("typeString")]
+    [ParseFieldName("typeString")]
     public string TypeString
     {
         get { return GetProperty<string>("TypeString"); }
@@ -40,35 +40,35 @@ public class Notification : ParseObject
     }
 
 
-    [ParseFieldNameAttribute("primaryTitle")]
+    [ParseFieldName("primaryTitle")]
     public string PrimaryTitle
     {
         get { return GetProperty<string>("PrimaryTitle"); }
         set { SetProperty<string>(value, "PrimaryTitle"); }
     }
 
-    [ParseFieldNameAttribute("secondaryTitle")]
+    [ParseFieldName("secondaryTitle")]
     public string SecondaryTitle
     {
         get { return GetProperty<string>("SecondaryTitle"); }
         set { SetProperty<string>(value, "SecondaryTitle"); }
     }
 
-    [ParseFieldNameAttribute("iconName")]
+    [ParseFieldName("iconName")]
     public string IconName
     {
         get { return GetProperty<string>("IconName"); }
         set { SetProperty<string>(value, "IconName"); }
     }
 
-    [ParseFieldNameAttribute("ownerId")]
+    [ParseFieldName("ownerId")]
     public string OwnerId
     {
         get { return GetProperty<string>("OwnerId"); }
         set { SetProperty<string>(value, "OwnerId"); }
     }
 
-    [ParseFieldNameAttribute("otherId")]
+    [ParseFieldName("otherId")]
     public string OtherId
     {
         get { return GetProperty<string>("OtherId"); }
@@ -120,21 +120,21 @@ public class Notification : ParseObject
         }
     }
 
-    [ParseFieldNameAttribute("body")]
+    [ParseFieldName("body")]
     public string Body
     {
         get { return GetProperty<string>("Body"); }
         set { SetProperty<string>(value, "Body"); }
     }
 
-    [ParseFieldNameAttribute("location")]
+    [ParseFieldName("location")]
     public string Location
     {
         get { return GetProperty<string>("Location"); }
         set { SetProperty<string>(value, "Location"); }
     }
 
-    [ParseFieldNameAttribute("rewardString")]
+    [ParseFieldName("rewardString")]
     public string RewardString
     {
         get { return GetProperty<string>("RewardString"); }
@@ -157,7 +157,7 @@ public class Notification : ParseObject
         }
     }
 
-    [ParseFieldNameAttribute("dieGuidString")]
+    [ParseFieldName("dieGuidString")]
     public string DieGuidString
     {
         get { return GetProperty<string>("DieGuidString"); }
@@ -180,7 +180,7 @@ public class Notification : ParseObject
         }
     }
 
-    [ParseFieldNameAttribute("expires")]
+    [ParseFieldName("expires")]
     public DateTime Expires
     {
         // A value type, so it reads through GetProperty<DateTime> rather than allowing null like
@@ -189,14 +189,14 @@ public class Notification : ParseObject
         set { SetProperty<DateTime>(value, "Expires"); }
     }
 
-    [ParseFieldNameAttribute("read")]
+    [ParseFieldName("read")]
     public bool Read
     {
         get { return GetProperty<bool>("Read"); }
         set { SetProperty<bool>(value, "Read"); }
     }
 
-    [ParseFieldNameAttribute("sticky")]
+    [ParseFieldName("sticky")]
     public bool Sticky
     {
         get { return GetProperty<bool>("Sticky"); }
