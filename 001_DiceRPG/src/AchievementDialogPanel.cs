@@ -33,7 +33,7 @@ public class AchievementDialogPanel : MonoBehaviour, IPageControl<AchievementDef
 
 	public int GetElementsPerPage()
 	{
-		int columns = _grid.constraintCount; //constaingcount = columns
+		int columns = _grid.constraintCount; //constraintCount = columns
 		Rect rect = _parentContainer.GetComponent<RectTransform>().rect;
 		// Each row costs one cell height plus one spacing. For example, (600 - 20) / (100 + 10)
 		// truncates to 5 rows.
@@ -43,7 +43,7 @@ public class AchievementDialogPanel : MonoBehaviour, IPageControl<AchievementDef
 
 	void RecalculateGridSpacing()
 	{
-		int columns = _grid.constraintCount; //constaingcount = columns
+		int columns = _grid.constraintCount; //constraintCount = columns
 		int rows = GetElementsPerPage() / columns;
 		// Leftover height is spread across the rows, and half of one row's share goes to the top
 		// padding. For example, 600 - 5 * 110 - 20 = 30 gives spacing 10 + 6 and a top of 20 + 3.
@@ -119,9 +119,9 @@ public class AchievementDialogPanel : MonoBehaviour, IPageControl<AchievementDef
 			int pageStartElement = GetPageStartElement(currentPage);
 			if (achievements != null && achievements.Count > 0) {
 				for (int i = pageStartElement; i < achievements.Count; i++) {
-					AchievementDefinition performance = achievements[i];
+					AchievementDefinition achievement = achievements[i];
 					// Null entries are skipped without using up a slot on the page.
-					if (performance != null) {
+					if (achievement != null) {
 						if (elementsPerPage == 0) {
 							break;
 						}
@@ -136,7 +136,7 @@ public class AchievementDialogPanel : MonoBehaviour, IPageControl<AchievementDef
 							newAchievementCell.transform.localScale = Vector3.one;
 							var achievementCell = newAchievementCell.GetComponent<AchievementViewUI>();
 							if (achievementCell != null) {
-								achievementCell.Load(performance);
+								achievementCell.Load(achievement);
 							}
 						}
 					}

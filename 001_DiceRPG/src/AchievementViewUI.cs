@@ -21,7 +21,7 @@ public class AchievementViewUI : PFBehaviour
     private AchievementDefinition _achievement;
 
     private static Color32 COLOR_PROGRESS = new Color32(253, 234, 106, 255); //<color=#FDEA6A>{0}</color>
-    private static Color32 COLOR_COMPLETED = new Color32(216, 182, 022, 255);
+    private static Color32 COLOR_COMPLETED = new Color32(216, 182, 22, 255);
 
     public AchievementViewUI()
     {

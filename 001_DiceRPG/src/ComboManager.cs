@@ -30,7 +30,7 @@ public class ComboManager
     {
         var potentialCombos = CombatManager.Instance.CurrentCombatState.CurrentAttacker.EquippedItemCombos.ToList();
         // Distinct covers only die combos. A combo on both an item and a die is listed twice.
-        potentialCombos.AddRange(rolledDice.SelectMany(die => die.Combos).ToList().Distinct());
+        potentialCombos.AddRange(rolledDice.SelectMany(die => die.Combos).Distinct());
 
         List<ComboDefinition> matchedCombos = new List<ComboDefinition>();
         foreach (var combo in potentialCombos)
@@ -60,11 +60,11 @@ public class ComboManager
 
             foreach (var face in faces)
             {
-                foreach (var key in face.FaceData)
+                foreach (var faceCount in face.FaceData)
                 {
-                    if (key.Key == targetFaceType)
+                    if (faceCount.Key == targetFaceType)
                     {
-                        sum += key.Value;
+                        sum += faceCount.Value;
                     }
                 }
             }
@@ -131,11 +131,11 @@ public class ComboManager
 
         foreach (var face in faces)
         {
-            foreach (var key in face.FaceData)
+            foreach (var faceCount in face.FaceData)
             {
-                for (int i = 0; i < key.Value; i++)
+                for (int i = 0; i < faceCount.Value; i++)
                 {
-                    faceTypes.Add(key.Key);
+                    faceTypes.Add(faceCount.Key);
                 }
             }
         }

@@ -30,8 +30,7 @@ public class DateTimeConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
-        // existingValue is null for an array element or a top-level value.
-        DateTime deserializedValue = existingValue is DateTime ? (DateTime)existingValue : default(DateTime);
+        DateTime deserializedValue;
         // Expects the reader to supply a boxed long; any other numeric type makes this cast throw.
         var readValue = (long)reader.Value;
         if (readValue != 0)

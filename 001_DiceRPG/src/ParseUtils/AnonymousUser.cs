@@ -17,12 +17,12 @@ namespace ParseUtils
             // A new GUID on every call, so each call registers a separate anonymous user.
             var authData = new Dictionary<string, object> { { "anonymous", new Dictionary<string, object> { { "id", Guid.NewGuid().ToString() } } } };
 
-            var serverState = ParseExtensions.GetParseCommand("users/", method: "POST",
+            var command = ParseExtensions.GetParseCommand("users/", method: "POST",
                 data: new Dictionary<string, object> { { "authData", authData } });
 
             var tcs = new TaskCompletionSource<ParseUser>();
 
-            var runTask = ParseExtensions.RunParseCommand(serverState, CancellationToken.None);
+            var runTask = ParseExtensions.RunParseCommand(command, CancellationToken.None);
 
             runTask.ContinueWith(t =>
             {
@@ -38,9 +38,9 @@ namespace ParseUtils
                 {
                     // RunParseCommand returns an untyped Task, so Result is read by reflection;
                     // its Item2 holds the response dictionary.
-                    var args = t.GetType().GetProperty("Result").GetValue(t, null);
+                    var commandResult = t.GetType().GetProperty("Result").GetValue(t, null);
 
-                    var result = args.GetType().GetProperty("Item2").GetValue(args, null) as IDictionary<string, object>;
+                    var result = commandResult.GetType().GetProperty("Item2").GetValue(commandResult, null) as IDictionary<string, object>;
 
                     var sessionToken = (string)result["sessionToken"];
 

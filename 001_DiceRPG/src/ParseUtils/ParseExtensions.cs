@@ -21,10 +21,10 @@ namespace ParseUtils
         public static System.Threading.Tasks.Task RunParseCommand(object command, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Getting Parse.ParseClient.ParseCommandRunner
-            var clientProperty = typeof(Parse.ParseClient).GetProperty("ParseCommandRunner", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.GetField);
+            var commandRunnerProperty = typeof(Parse.ParseClient).GetProperty("ParseCommandRunner", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.GetField);
             // Static property, so the target is null. If the SDK member name differs, GetProperty
             // returns null and this line throws.
-            var commandRunner = clientProperty.GetValue(null, null);
+            var commandRunner = commandRunnerProperty.GetValue(null, null);
 
             // Getting RunCommandAsync
             var runAsyncMethod = commandRunner.GetType().GetMethod(
@@ -64,9 +64,9 @@ namespace ParseUtils
         public static string GetSessionToken(this ParseUser user)
         {
             // SessionToken is non-public on ParseUser, hence the NonPublic binding flag.
-            var converterProperty = typeof(ParseUser).GetProperty("SessionToken", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField);
+            var sessionTokenProperty = typeof(ParseUser).GetProperty("SessionToken", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField);
 
-            return (string)converterProperty.GetValue(user, null);
+            return (string)sessionTokenProperty.GetValue(user, null);
         }
     }
 }
